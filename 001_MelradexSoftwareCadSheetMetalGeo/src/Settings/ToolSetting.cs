@@ -1,0 +1,9 @@
+namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Settings
+{
+    /// <summary>
+    /// Class to describe a Setting for a ToolLine to parse and display
+    /// </summary>
+    public class ToolSetting : ConfigurableSetting
+    {
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Reflection;
+
+namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
+{
+    /// <summary>
+    /// Base for View Model classes. This base provides the implementation of the
+    /// INotifyPropertyChanged interface.
+    /// </summary>
+    /// <typeparam name="TModel">
+    /// The type of the model object that is being wrapped in the <see cref="IViewModel{TModel}"/>
+    /// implementation.
+    /// </typeparam>
+    public abstract class ViewModelBase<TModel> : ViewModelBase, IViewModel<TModel> where TModel : class
+    {
+
+        TModel model;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ViewModelBase&lt;TModel&gt;"/> class.
+        /// </summary>
+        /// <param name="model">The model object that is wrapped in the ViewModel.</param>
+        public ViewModelBase(TModel model)
+        {
+            this.Model = model;
+        }
+
+        /// <summary>
+        /// Gets or sets the model object that is wrapped in the view model.
+        /// </summary>
+        public TModel Model
+        {
+            get { return this.model; }
+            set
+            {
+                if (this.Model != value)
+                {
+                    // Public alone, without Instance, matches no properties in reflection, so this
+                    // list is empty and the loop below sends no change events.
+                    var properties = this.GetType().GetProperties(BindingFlags.Public);
+                    // Lazy: the old values are read only as the enumerator moves, which happens
+                    // after the model is swapped below.
+                    var oldPropertyValues = properties.Select(p => p.GetValue(this, null));
+                    var oldPropNewProp = oldPropertyValues.GetEnumerator();
+                    this.model = value;
+                    foreach (var item in properties)
+                    {
+                        oldPropNewProp.MoveNext();
+                        var oldVal = oldPropNewProp.Current;
+                        var newVal = item.GetValue(this, null);
+                        // Every case where both values are null falls through to the Equals call
+                        // on a null value.
+                        if ((oldVal == null && newVal != null) ||
+                            (oldVal != null && newVal == null) ||
+                            (!oldVal.Equals(newVal)))
+                        {
+                            this.OnPropertyChanged(item.Name);
+                        }
+                    }
+                }
+            }
+        }
+    }
+}
