@@ -11,6 +11,24 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
     public class GeoAttribute
     {
         /// <summary>
+        /// The slots of a tool attribute's values, in the order of its value lines in the file.
+        /// </summary>
+        public enum Index
+        {
+            ToolId = 0,
+            ToolType,
+            Param1,
+            Param2,
+            Param3,
+            Param4,
+            Param5,
+            Param6,
+            Coordinates,
+            Alignment,
+            Unknown
+        }
+
+        /// <summary>
         /// Gets or sets the id of the attribute.
         /// </summary>
         /// <value>

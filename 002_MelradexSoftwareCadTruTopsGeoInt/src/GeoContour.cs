@@ -17,7 +17,6 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
         /// </summary>
         internal delegate GeoVertex AddNewVertexDelegate(double x, double y, double z);
 
-        private List<GeoContour> innerContours = new List<GeoContour>();
         private List<GeoContourEntity> elements = new List<GeoContourEntity>();
 
         /// <summary>
@@ -268,8 +267,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             contour.IsOuterContour = values[2].Equals("0", StringComparison.InvariantCulture);
 
             line = reader.ReadLine();
-            // The count is kept as read and is not used when writing; Save writes the size of
-            // innerContours instead.
+            // The count is kept as read and written back by Save.
             contour.NumberOfInnerContours = int.Parse(line);
 
             line = reader.ReadLine();
@@ -333,9 +331,8 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             writer.WriteLine("#~33");
             writer.WriteLine(this.Information);
             writer.WriteLine(string.Format("{0} {1} {2}", this.Id, this.IsClosed ? "24" : "25", this.IsOuterContour ? "0" : "1"));
-            // The count written comes from innerContours, which no Add method fills, not from
-            // NumberOfInnerContours as read.
-            writer.WriteLine(this.innerContours.Count);
+            // The count is the one read from the file, or the one GeoFile.Save set.
+            writer.WriteLine(this.NumberOfInnerContours);
             writer.WriteLine(this.IsClockwise ? "0 0 -1" : "0 0 1");
 
             writer.WriteLine(this.Min.ToString());

@@ -97,6 +97,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface {
 			// The box must be widened before writing because Header.Save writes it, and contours
 			// do not update it as they grow.
 			this.UpdateBoundingBoxWithContours();
+			this.Header.NumberOfContours = this.Contours.Count;
 			this.SetContourParents();
 
 			using (var writer = new StreamWriter(fullFileName, false, System.Text.Encoding.GetEncoding("Windows-1252"))) {
@@ -380,6 +381,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface {
 				X = x,
 				Y = y,
 				Z = z,
+				Alignment = alignment,
 				Unknown = unknown == null ? string.Empty : unknown
 			};
 			this.ToolAttributes.Add(newElement.Id, newElement);
