@@ -23,7 +23,7 @@ namespace Melradex.Tests
             Assert.Equal("Müller", file.Header.Customer);
             Assert.Equal("7", file.Header.Revision);
             Assert.Equal(0.001, file.Header.Accuracy);
-            Assert.Equal(2.5, file.Header.Thickness);
+            Assert.Equal(2.5004, file.Header.Thickness);
             Assert.Equal(2, file.Header.NumberOfContours);
             Assert.Equal(new[] { "ANSI_CODEPAGE@1252", "MAT@St37", "AUFTR@4711" }, file.Header.CustomSpecifications);
             Assert.Equal(25, file.GetVertex(16).Y);

@@ -1,4 +1,3 @@
-using MelradexLCntCli;
 using System;
 using System.Windows;
 

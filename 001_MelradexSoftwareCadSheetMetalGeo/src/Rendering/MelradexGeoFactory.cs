@@ -1,4 +1,3 @@
-using MelradexLCntCli;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -105,7 +104,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
                     throw new NotSupportedException();
 
                 // Assigning tool IDs also sets up hit testing when no hitbox exists yet.
-                melradexDrawingVisual.ToolIDs = entity.AttributeIds;
+                melradexDrawingVisual.ToolIDs = new List<int>(entity.AttributeIds);
             }
             
             return melradexDrawingVisual;

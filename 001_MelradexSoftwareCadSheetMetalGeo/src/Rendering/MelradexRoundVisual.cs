@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
-using MelradexLCntCli;
 
 namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
 {

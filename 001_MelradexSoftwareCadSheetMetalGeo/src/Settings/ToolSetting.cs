@@ -3,7 +3,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Settings
     /// <summary>
     /// Class to describe a Setting for a ToolLine to parse and display
     /// </summary>
-    public class ToolSetting : ConfigurableSetting
+    public partial class ToolSetting : ConfigurableSetting
     {
     }
 }

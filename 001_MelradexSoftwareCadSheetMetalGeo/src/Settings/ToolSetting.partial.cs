@@ -6,7 +6,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Settings
     /// <summary>
     /// Adds no members; name notices and the value map come from ConfigurableSetting.
     /// </summary>
-    public class ToolSetting : ConfigurableSetting
+    public partial class ToolSetting : ConfigurableSetting
     {
     }
 }

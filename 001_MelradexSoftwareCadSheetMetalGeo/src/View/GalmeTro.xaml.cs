@@ -7,6 +7,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.View
     using System.Windows.Controls.Ribbon;
     using Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel;
     using Melradex.Software.Cad.TruTopsGeoInterface;
+    using Lcc.Cli;
     using Melradex.Software.Shared.Cad.Common;
     using Melradex.Software.Shared.Cad.Common.Localization;
 

@@ -6,6 +6,26 @@ using System.Reflection;
 namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
 {
     /// <summary>
+    /// Base for View Model classes without a model: raises PropertyChanged for a named property.
+    /// </summary>
+    public abstract class ViewModelBase : INotifyPropertyChanged
+    {
+        /// <summary>
+        /// Occurs when a property value changes.
+        /// </summary>
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Raises PropertyChanged for the property of the given name.
+        /// </summary>
+        /// <param name="propertyName">The name of the changed property.</param>
+        protected void OnPropertyChanged(string propertyName)
+        {
+            this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+
+    /// <summary>
     /// Base for View Model classes. This base provides the implementation of the
     /// INotifyPropertyChanged interface.
     /// </summary>
