@@ -42,9 +42,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
                 var centerPoint = ConvertToVisual(CenterPoint);
                 radius = ConvertToVisual(radius);
                 DrawingContext.DrawEllipse(null, ActivePen, centerPoint, radius, radius);
-                // The radius here is already in visual units yet is added to the drawing-space
-                // centre.
-                StartPoint = CenterPoint + new Vector(radius, 0);
+                StartPoint = CenterPoint + new Vector(Radius, 0);
                 EndPoint = StartPoint;
 
                 return;

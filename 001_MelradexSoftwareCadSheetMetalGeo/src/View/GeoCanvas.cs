@@ -2,16 +2,24 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.View
 {
     using System;
     using System.Linq;
+    using System.Collections.Generic;
+    using System.ComponentModel;
     using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
+    using System.Windows.Input;
     using System.Windows.Media;
     using System.Windows.Media.Imaging;
+    using System.Windows.Threading;
     using Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering;
     using Melradex.Software.Cad.SheetMetal.GeoViewer.Settings;
     using Melradex.Software.Cad.TruTopsGeoInterface;
 
     /// <summary>
     /// Hosts the melradex visuals of one <see cref="TruTopsGeoInterface.GeoFile"/> and fits them to
-    /// its area.
+    /// its area. The wheel zooms about the cursor, the left button held for DragDelay pans, the
+    /// right button draws a window to zoom to, a double click fits the drawing again, and the
+    /// element under the cursor is selected and shows its values.
     /// </summary>
     public class GeoCanvas : FrameworkElement
     {
@@ -25,7 +33,18 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.View
         /// The settings of the canvas.
         /// </summary>
         public static readonly DependencyProperty SettingsProperty = DependencyProperty.Register(
-            "Settings", typeof(GeoCanvasSetting), typeof(GeoCanvas));
+            "Settings", typeof(GeoCanvasSetting), typeof(GeoCanvas), new PropertyMetadata(null, (d, e) => ((GeoCanvas)d).OnSettingsChanged((GeoCanvasSetting)e.OldValue, (GeoCanvasSetting)e.NewValue)));
+
+        /// <summary>
+        /// The values of the loaded drawing, shown in the tooltips.
+        /// </summary>
+        public static readonly DependencyProperty GeoInformationProperty = DependencyProperty.Register(
+            "GeoInformation", typeof(GeoInformation), typeof(GeoCanvas));
+
+        /// <summary>
+        /// Draws the element under the cursor.
+        /// </summary>
+        private static readonly Pen SelectionPen = new Pen(Brushes.Orange, 2).GetAsFrozen() as Pen;
 
         /// <summary>
         /// Turns the drawing's y axis, which points up, into the canvas's, which points down.
@@ -40,12 +59,43 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.View
         private Matrix view = Matrix.Identity;
 
         /// <summary>
+        /// Starts the pan once the left button has been held for DragDelay.
+        /// </summary>
+        private readonly DispatcherTimer dragTimer = new DispatcherTimer();
+
+        private readonly ToolTip toolTip = new ToolTip { Placement = PlacementMode.Mouse };
+
+        /// <summary>
+        /// Where the wait for the pan started, or where the last pan step ended.
+        /// </summary>
+        private Point dragPoint;
+
+        private bool isPanning;
+
+        private MelradexZoomWindow zoomWindow;
+
+        private Point zoomStart;
+
+        private MelradexVisual selected;
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="GeoCanvas"/> class with settings of its own.
         /// </summary>
         public GeoCanvas()
         {
             this.visuals = new VisualCollection(this);
             this.Settings = new GeoCanvasSetting();
+            this.ClipToBounds = true;
+            this.toolTip.PlacementTarget = this;
+            this.dragTimer.Tick += (sender, e) =>
+            {
+                this.dragTimer.Stop();
+                this.isPanning = Mouse.LeftButton == MouseButtonState.Pressed;
+                if (this.isPanning)
+                {
+                    this.Cursor = Cursors.SizeAll;
+                }
+            };
         }
 
         /// <summary>
@@ -66,6 +116,15 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.View
             set { this.SetValue(SettingsProperty, value); }
         }
 
+        /// <summary>
+        /// Gets or sets the values of the loaded drawing.
+        /// </summary>
+        public GeoInformation GeoInformation
+        {
+            get { return (GeoInformation)this.GetValue(GeoInformationProperty); }
+            set { this.SetValue(GeoInformationProperty, value); }
+        }
+
         protected override int VisualChildrenCount
         {
             get { return this.visuals.Count; }
@@ -78,6 +137,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.View
         /// <param name="geoFile">The drawing; null leaves the canvas empty.</param>
         public void CreateFromGeoFile(GeoFile geoFile)
         {
+            this.Select(null);
             this.visuals.Clear();
             if (geoFile == null)
             {
@@ -104,7 +164,16 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.View
                 this.visuals.Add(bend);
             }
 
-            this.Fit(geoFile);
+            // A reload keeps the view the user had.
+            if (this.Settings.IsReloaded)
+            {
+                this.Settings.IsReloaded = false;
+                this.Redraw();
+            }
+            else
+            {
+                this.Fit(geoFile);
+            }
         }
 
         /// <summary>
@@ -133,6 +202,110 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.View
         protected override Visual GetVisualChild(int index)
         {
             return this.visuals[index];
+        }
+
+        protected override void OnRender(DrawingContext drawingContext)
+        {
+            // A transparent background lets the whole area take the mouse.
+            drawingContext.DrawRectangle(Brushes.Transparent, null, new Rect(this.RenderSize));
+        }
+
+        protected override void OnMouseWheel(MouseWheelEventArgs e)
+        {
+            base.OnMouseWheel(e);
+            // Each wheel step of 120 zooms in or out by ZoomFactor, keeping the point under the
+            // cursor in place.
+            double factor = Math.Pow(1 + this.Settings.ZoomFactor, e.Delta / 120.0);
+            var position = e.GetPosition(this);
+            this.view.ScaleAt(factor, factor, position.X, position.Y);
+            this.Redraw();
+        }
+
+        protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonDown(e);
+            if (e.ClickCount == 2)
+            {
+                this.Fit(this.GeoFile);
+                return;
+            }
+
+            this.dragPoint = e.GetPosition(this);
+            this.RestartDragTimer();
+            this.CaptureMouse();
+        }
+
+        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonUp(e);
+            this.dragTimer.Stop();
+            this.isPanning = false;
+            this.Cursor = null;
+            this.ReleaseMouseCapture();
+        }
+
+        protected override void OnMouseRightButtonDown(MouseButtonEventArgs e)
+        {
+            base.OnMouseRightButtonDown(e);
+            this.zoomStart = e.GetPosition(this);
+            this.zoomWindow = new MelradexZoomWindow { StrokeColor = this.Settings.ZoomWindowPen };
+            this.visuals.Add(this.zoomWindow);
+            this.CaptureMouse();
+        }
+
+        protected override void OnMouseRightButtonUp(MouseButtonEventArgs e)
+        {
+            base.OnMouseRightButtonUp(e);
+            if (this.zoomWindow == null)
+            {
+                return;
+            }
+
+            var window = this.zoomWindow.Rect;
+            this.visuals.Remove(this.zoomWindow);
+            this.zoomWindow = null;
+            this.ReleaseMouseCapture();
+            // A window without area is a click and does not zoom.
+            if (window.Width > 1 && window.Height > 1)
+            {
+                this.view = this.view * FitMatrix(window, this.RenderSize, 0);
+                this.Redraw();
+            }
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            var position = e.GetPosition(this);
+            if (this.zoomWindow != null)
+            {
+                this.zoomWindow.Rect = new Rect(this.zoomStart, position);
+            }
+            else if (e.LeftButton == MouseButtonState.Pressed)
+            {
+                if (this.isPanning)
+                {
+                    this.view.Translate(position.X - this.dragPoint.X, position.Y - this.dragPoint.Y);
+                    this.dragPoint = position;
+                    this.Redraw();
+                }
+                else if ((position - this.dragPoint).Length > this.Settings.DeltaDragDelay)
+                {
+                    // Moving too far while waiting starts the wait again from here.
+                    this.dragPoint = position;
+                    this.RestartDragTimer();
+                }
+            }
+            else
+            {
+                this.Select(this.HitVisual(position));
+            }
+        }
+
+        protected override void OnMouseLeave(MouseEventArgs e)
+        {
+            base.OnMouseLeave(e);
+            this.Select(null);
         }
 
         protected override void OnRenderSizeChanged(SizeChangedInfo sizeInfo)
@@ -250,6 +423,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.View
         /// </summary>
         private void Redraw()
         {
+            this.Select(null);
             var clip = new RectangleGeometry(new Rect(this.RenderSize));
             foreach (var visual in this.visuals.OfType<MelradexVisual>())
             {
@@ -258,6 +432,124 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.View
                 visual.Clip = clip;
                 visual.Update();
             }
+        }
+
+        private void OnSettingsChanged(GeoCanvasSetting oldSettings, GeoCanvasSetting newSettings)
+        {
+            if (oldSettings != null)
+            {
+                oldSettings.PropertyChanged -= this.OnSettingPropertyChanged;
+            }
+
+            if (newSettings != null)
+            {
+                newSettings.PropertyChanged += this.OnSettingPropertyChanged;
+                this.OnSettingPropertyChanged(newSettings, new PropertyChangedEventArgs(null));
+            }
+        }
+
+        /// <summary>
+        /// Switches the bend lines and zones as the settings say.
+        /// </summary>
+        private void OnSettingPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            foreach (var bend in this.visuals.OfType<MelradexVisualBend>())
+            {
+                bend.RenderBendLine = this.Settings.ShowBendLines;
+                bend.RenderBendZone = this.Settings.ShowBendZone;
+            }
+        }
+
+        private void RestartDragTimer()
+        {
+            this.dragTimer.Stop();
+            this.dragTimer.Interval = TimeSpan.FromMilliseconds(this.Settings.DragDelay);
+            this.dragTimer.Start();
+        }
+
+        /// <summary>
+        /// Returns the topmost bend or element with a hitbox under the point, or null.
+        /// </summary>
+        private MelradexVisual HitVisual(Point position)
+        {
+            MelradexVisual hit = null;
+            VisualTreeHelper.HitTest(
+                this,
+                null,
+                result =>
+                {
+                    var element = result.VisualHit as MelradexVisualElement;
+                    if (result.VisualHit is MelradexVisualBend || (element != null && element.HitboxComponent != null))
+                    {
+                        hit = (MelradexVisual)result.VisualHit;
+                        return HitTestResultBehavior.Stop;
+                    }
+
+                    return HitTestResultBehavior.Continue;
+                },
+                new PointHitTestParameters(position));
+            return hit;
+        }
+
+        /// <summary>
+        /// Draws the visual with the selection pen and, with ShowToolTips, shows its values; the
+        /// visual selected before is drawn normally again.
+        /// </summary>
+        private void Select(MelradexVisual visual)
+        {
+            if (visual == this.selected)
+            {
+                return;
+            }
+
+            if (this.selected != null)
+            {
+                this.selected.Update();
+            }
+
+            this.selected = visual;
+            this.toolTip.IsOpen = false;
+            if (visual == null || visual.SelectBehavior == null)
+            {
+                return;
+            }
+
+            visual.SelectBehavior.Select(SelectionPen);
+            var values = this.Values(visual);
+            if (this.Settings.ShowToolTips && values.Count > 0)
+            {
+                this.toolTip.Content = new ToolTipListView { ItemsSource = values };
+                this.toolTip.IsOpen = true;
+            }
+        }
+
+        /// <summary>
+        /// Returns the visible values of a bend, or of each tool attribute of an element.
+        /// </summary>
+        private List<TupleConfigurableSettingValue> Values(MelradexVisual visual)
+        {
+            var values = new List<TupleConfigurableSettingValue>();
+            if (this.GeoInformation == null || this.GeoFile == null)
+            {
+                return values;
+            }
+
+            var bend = visual as MelradexVisualBend;
+            var element = visual as MelradexVisualElement;
+            if (bend != null)
+            {
+                values.AddRange(this.GeoInformation.GenerateObservableBendCollection(bend.ID));
+            }
+            else if (element != null && element.ToolIDs != null)
+            {
+                foreach (var toolId in element.ToolIDs.Where(id => this.GeoFile.ToolAttributes.ContainsKey(id)))
+                {
+                    values.AddRange(this.GeoInformation.GenerateObservableToolCollection(toolId));
+                }
+            }
+
+            values.RemoveAll(value => !value.Setting.IsVisible);
+            return values;
         }
     }
 }
