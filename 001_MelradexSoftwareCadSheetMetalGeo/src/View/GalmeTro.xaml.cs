@@ -36,6 +36,8 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.View
         {
             InitializeComponent();
             this.DataContext = new Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel.GalmeTro();
+            this.Drop += ((ViewModel.GalmeTro)this.DataContext).DropEvent;
+            this.Closed += ((ViewModel.GalmeTro)this.DataContext).Close;
         }
         #endregion Constructors
 

@@ -19,6 +19,16 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.View
             this.InitializeComponent();         
         }
 
+        /// <summary>
+        /// Lets the rows of a list be reordered by drag and drop, once, when the list is first
+        /// loaded.
+        /// </summary>
+        private void ListLoaded(object sender, RoutedEventArgs e)
+        {
+            ((ListView)sender).Loaded -= this.ListLoaded;
+            ((ViewModel.SettingsDialog)this.DataContext).InitDragDropCommand.Execute(sender);
+        }
+
         #endregion Constructors
     }
 }

@@ -315,7 +315,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
                 if (this.geoFile != value)
                 {
                     this.geoFile = value;
-                    this.OnPropertyChanged("geoFile");
+                    this.OnPropertyChanged("GeoFile");
                 }
             }
         }
