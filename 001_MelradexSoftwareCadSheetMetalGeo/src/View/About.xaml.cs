@@ -1,4 +1,5 @@
 namespace Melradex.Software.Cad.SheetMetal.GeoViewer.View {
+    using Shared.Cad.Common.Localization;
     
     /// <summary>
     /// About
@@ -11,6 +12,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.View {
         public About() {
             // Must run first; named elements like Ok stay null until it does.
             InitializeComponent();
+            this.ProductTitle.Text = LocalizationProvider.Current.GetLocalizedMelradexMessage(38251/*MELRADEX GeoViewer*/, Properties.Resources.Title);
         }
     }
 }
