@@ -3,6 +3,7 @@ namespace Melradex.Tests
     using System;
     using System.IO;
     using System.Linq;
+    using System.Threading.Tasks;
     using Melradex.Software.Cad.SheetMetal.GeoViewer;
     using Melradex.Software.Cad.SheetMetal.GeoViewer.Settings;
     using Melradex.Software.Cad.TruTopsGeoInterface;
@@ -78,6 +79,16 @@ namespace Melradex.Tests
 
             settings.Clear();
             Assert.Empty(this.information.HeaderSettingAndInformation);
+        }
+
+        [Fact]
+        public void AHeaderAccuracyOfZeroShowsValuesUnrounded()
+        {
+            var file = GeoFile.Create(new StringReader(GeoFileTests.SampleWith("1\r\n0.001\r\n0\r\n1\r\n##~~", "1\r\n0\r\n0\r\n1\r\n##~~")));
+            var information = new GeoInformation(this.model);
+
+            Assert.True(Task.Run(() => information.AddInformationsFromGeoFile(file)).Wait(5000));
+            Assert.Equal("2.5004", information.HeaderSettingAndInformation.Single(tuple => tuple.Setting.ParseMappingName == "Thickness").Value);
         }
 
         private string HeaderValue(string parseMappingName)

@@ -115,8 +115,15 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer
                         }
                         server.EndWaitForConnection(connectResult);
 
-                        // Wait for the client to finish.
-                        server.WaitForPipeDrain();
+                        // Wait for the client to finish. A client that has already written and
+                        // closed its end leaves the pipe broken; what it wrote is still read below.
+                        try
+                        {
+                            server.WaitForPipeDrain();
+                        }
+                        catch (IOException)
+                        {
+                        }
 
                         using (StreamReader requestReader = new StreamReader(server))
                         {
@@ -226,6 +233,10 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer
             if (this.serverThread != null)
                 this.serverThread.Join();
 
+            // Only the server instance, which started the server thread, owns the mutex; it is
+            // released so that a later launch does not find it abandoned.
+            if (this.serverThread != null)
+                this.mutexServer.ReleaseMutex();
             if (this.mutexServer != null)
                 this.mutexServer.Close();
 

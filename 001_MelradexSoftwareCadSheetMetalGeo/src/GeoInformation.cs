@@ -115,10 +115,11 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer
         {
             // The number of decimal places comes from the header accuracy, scaled by ten until its
             // integer part is nonzero. For example, 0.001 gives 0.01, then 0.1, then 1, so acc =
-            // 3. An accuracy of 1 or more gives 0.
+            // 3. An accuracy of 1 or more gives 0, and one of zero gives 15, the most Math.Round
+            // takes.
             double accuracy = file.Header.Accuracy;
             int acc = 0;
-            while ((int)accuracy == 0)
+            while ((int)accuracy == 0 && acc < 15)
             {
                 accuracy *= 10;
                 acc++;
@@ -224,7 +225,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer
         /// <param name="value">Insertet Header Information</param>
         public void SetInformationValue(HeaderSetting set, string value)
         {
-            this.headerInformationValueDictionary[set.ParseMappingName] = LocalizeValue(set, LocalizeValue(set, value));
+            this.headerInformationValueDictionary[set.ParseMappingName] = LocalizeValue(set, value);
         }
 
         /// <summary>

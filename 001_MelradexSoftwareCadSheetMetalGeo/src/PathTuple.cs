@@ -48,6 +48,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer
       FileName = reader.ReadElementContentAsString();
       // A missing or malformed Bitmap element leaves Image null instead of failing the whole
       // entry.
+      var depth = reader.Depth;
       try
       {
         reader.ReadStartElement();
@@ -62,6 +63,9 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer
       }
       catch (Exception)
       {
+        // The rest of a malformed Bitmap element is skipped, its end tag included.
+        while (reader.Depth > depth) reader.Read();
+        if (reader.LocalName == "Bitmap") reader.Read();
       }
       reader.ReadEndElement();
     }
@@ -71,6 +75,11 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer
     {
       writer.WriteElementString("FullPath", FullPath);
       writer.WriteElementString("FileName", FileName);
+      // The Bitmap element is optional; an entry without a preview image ends here.
+      if (Image == null)
+      {
+        return;
+      }
       // Stride is bytes per row; a 100 px wide image at 32 bits per pixel gives 100 * 4 = 400.
       var stride = Image.PixelWidth*(Image.Format.BitsPerPixel/8);
       // The buffer holds every row, so for 100 x 50 pixels at stride 400 it is 400 * 50 = 20000

@@ -29,7 +29,13 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer
     public void ReadXml(XmlReader reader)
     {
       var ser = new XmlSerializer(typeof(PathTuple));
+      // An empty list may be saved as a self-closing element, which has no end element to read.
+      var isEmptyElement = reader.IsEmptyElement;
       reader.ReadStartElement("RecentFilesList");
+      if (isEmptyElement)
+      {
+        return;
+      }
       // Reading stops at the closing RecentFilesList element, so an empty list adds nothing.
       while (reader.NodeType != XmlNodeType.EndElement)
       {

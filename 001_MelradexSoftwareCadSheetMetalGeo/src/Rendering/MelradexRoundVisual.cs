@@ -71,9 +71,9 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
             
             var angleTemp = _angle / numberOfDnDs;
 
-            // Segments under 120 degrees must not use the large arc flag, or WPF would draw the
+            // Segments under 180 degrees must not use the large arc flag, or WPF would draw the
             // long way round.
-            if (_angle / numberOfDnDs < 120)
+            if (_angle / numberOfDnDs < 180)
                 largeArc = false;
 
             var currentStart = startPoint;

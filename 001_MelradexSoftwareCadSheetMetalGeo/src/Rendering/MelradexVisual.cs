@@ -143,12 +143,19 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
       // previous drawing.
       if (DrawingContext == null)
       {
-        using (DrawingContext = RenderOpen())
+        try
         {
-          UpdateWithClipAndVisibility();
+          using (DrawingContext = RenderOpen())
+          {
+            UpdateWithClipAndVisibility();
+          }
         }
-        // The context is cleared after disposal, so the null check still means no pass is open.
-        DrawingContext = null;
+        finally
+        {
+          // The context is cleared after disposal, also when drawing failed, so the null check
+          // still means no pass is open.
+          DrawingContext = null;
+        }
       }
       else
       {
@@ -166,8 +173,14 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
       // The context is borrowed only for this call and is never closed here, because the caller
       // owns it.
       DrawingContext = context;
-      Update();
-      DrawingContext = null;
+      try
+      {
+        Update();
+      }
+      finally
+      {
+        DrawingContext = null;
+      }
     }
 
     /// <summary>

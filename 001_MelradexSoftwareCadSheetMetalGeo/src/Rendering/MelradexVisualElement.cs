@@ -21,11 +21,11 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
             get => toolIDs;
             set
             {
-                // Setting a new list rebuilds tool functions only when no hitbox exists; setting
-                // the same list again removes them.
-                if (value != toolIDs)
+                // Setting a list builds tool functions only when no hitbox exists; setting null
+                // removes them.
+                toolIDs = value;
+                if (value != null)
                 {
-                    toolIDs = value;
                     if (HitboxComponent == null)
                         InitializeToolFunctions();
                 }

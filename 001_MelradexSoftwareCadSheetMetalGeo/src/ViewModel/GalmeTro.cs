@@ -59,6 +59,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
                         // Show dialog
                         Melradex.Software.Cad.SheetMetal.GeoViewer.View.SettingsDialog dia = new Melradex.Software.Cad.SheetMetal.GeoViewer.View.SettingsDialog();
                         dia.DataContext = this.SettingsViewModel;
+                        Window mainWindow = Application.Current.MainWindow;
 
                         // Search active window for owner parameter.
                         foreach (Window window in Application.Current.Windows)
@@ -77,6 +78,8 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
                         this.SettingsViewModel.CloseAction = () => dia.Close();
 
                         dia.ShowDialog();
+                        // The dialog is MainWindow only while it is open.
+                        Application.Current.MainWindow = mainWindow;
 
                         // Runs only after ShowDialog returns, that is after the dialog has been
                         // closed.
@@ -465,8 +468,9 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
                     string[] fileNameArray = new string[fileNameBytes[0]];
                     int k = 0;
 
-                    // Search and extract filename as string.
-                    for (int i = 1; i < fileNameByte.Length; i++)
+                    // Search and extract filename as string. Each 332-byte descriptor ends in its
+                    // 260-byte name, which starts 75 bytes into this buffer for the first one.
+                    for (int i = 75; i < fileNameByte.Length; i++)
                     {
                         if (fileNameByte[i] != 0)
                         {
@@ -486,6 +490,8 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
                             fileNameArray[k] = fileName;
                             fileName = string.Empty;
                             k++;
+                            // Goes on at the name of the next descriptor.
+                            i = 75 + (332 * k) - 1;
                         }
                     }
 

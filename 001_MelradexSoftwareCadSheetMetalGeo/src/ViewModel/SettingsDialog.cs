@@ -311,16 +311,15 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
         {
             int settingPositionInProperList = 0;
 
-            // Saved entries are walked in stored order; the entry at stored position n is moved to
-            // index n, so after the loop the collection's first entries follow the saved order and
+            // Saved entries are walked in stored order; the n-th one found is moved to index n,
+            // so after the loop the collection's first entries follow the saved order and
             // any entry not saved keeps its relative place after them. Example: saved [C, A] over
             // current [A, B, C] gives [C, A, B].
             foreach (var setting in settingsList)
             {
-                // Single throws if no entry or more than one entry has this ParseMappingName, so a
-                // saved name unknown to the current defaults stops loading; it never returns null,
-                // so the check below never fails.
-                var currentSetting = collectionToLoadTo.Single(p => p.ParseMappingName == setting.ParseMappingName);
+                // A saved name unknown to the current defaults, e.g. after an update, gives null and
+                // is skipped.
+                var currentSetting = collectionToLoadTo.SingleOrDefault(p => p.ParseMappingName == setting.ParseMappingName);
 
                 if (currentSetting != null)
                 {
@@ -329,11 +328,11 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
                             settingPositionInProperList);
 
                     currentSetting.IsVisible = setting.IsVisible;
-                }
 
-                // The position advances for every saved entry, keeping it equal to the stored
-                // index.
-                settingPositionInProperList++;
+                    // The position advances for every saved entry that is found, so it never
+                    // passes the end of the collection.
+                    settingPositionInProperList++;
+                }
             }
         }
     }

@@ -57,12 +57,10 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
             {
                 if (this.Model != value)
                 {
-                    // Public alone, without Instance, matches no properties in reflection, so this
-                    // list is empty and the loop below sends no change events.
-                    var properties = this.GetType().GetProperties(BindingFlags.Public);
-                    // Lazy: the old values are read only as the enumerator moves, which happens
-                    // after the model is swapped below.
-                    var oldPropertyValues = properties.Select(p => p.GetValue(this, null));
+                    var properties = this.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance);
+                    // The old values are read before the model is swapped below; with no model yet
+                    // they count as null.
+                    var oldPropertyValues = properties.Select(p => this.model == null ? null : p.GetValue(this, null)).ToList();
                     var oldPropNewProp = oldPropertyValues.GetEnumerator();
                     this.model = value;
                     foreach (var item in properties)
@@ -70,11 +68,9 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
                         oldPropNewProp.MoveNext();
                         var oldVal = oldPropNewProp.Current;
                         var newVal = item.GetValue(this, null);
-                        // Every case where both values are null falls through to the Equals call
-                        // on a null value.
                         if ((oldVal == null && newVal != null) ||
                             (oldVal != null && newVal == null) ||
-                            (!oldVal.Equals(newVal)))
+                            (oldVal != null && !oldVal.Equals(newVal)))
                         {
                             this.OnPropertyChanged(item.Name);
                         }
