@@ -91,6 +91,7 @@ namespace Melradex.Tests
         public void SaveWritesWhatCreateReadsBack()
         {
             var file = Build();
+            file.SingleEntities.OfType<GeoText>().Single().Text += Environment.NewLine + "there";
             var path = Path.GetTempFileName();
             try
             {
@@ -106,6 +107,24 @@ namespace Melradex.Tests
             }
         }
 
+        [Fact]
+        public void SaveWritesTheAreaWithAPointUnderACommaCulture()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var lines = SaveAndReadLines(GeoFile.Create(SamplePath));
+
+                Assert.Equal("4921.4600000000", lines[6]);
+                Assert.Equal("4921.4600000000", lines[lines.IndexOf("#~3") + 12]);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
         [Theory]
         [InlineData("#~36\r\nATT", "#~38\r\nATT", typeof(InvalidOperationException))]
         [InlineData("CIR\r\n6 0", "ELL\r\n6 0", typeof(InvalidOperationException))]
@@ -114,6 +133,16 @@ namespace Melradex.Tests
         [InlineData("90.0\r\nx\r\n|~", "90.0\r\n|~", typeof(InvalidOperationException))]
         [InlineData("|~\r\n##~~\r\n#~36", "|~\r\n#~36", typeof(InvalidOperationException))]
         [InlineData("|~\r\n##~~\r\n#~33", "|~\r\n#~33", typeof(InvalidOperationException))]
+        [InlineData("#~1\r\n1.03\r\n", "#~1\r\n1.02\r\n", typeof(NotSupportedException))]
+        [InlineData("4921.46\r\n1\r\n0.001", "4921.46\r\n0\r\n0.001", typeof(NotSupportedException))]
+        [InlineData("0.001\r\n0\r\n1\r\n##~~", "0.001\r\n1\r\n1\r\n##~~", typeof(NotSupportedException))]
+        [InlineData("0.001\r\n0\r\n1\r\n##~~", "0.001\r\n0\r\n2\r\n##~~", typeof(NotSupportedException))]
+        [InlineData("BRACKET01\r\n0.0000000000 0.0000000000 1.0000000000", "BRACKET01\r\n0.0000000000 0.0000000000 -1.0000000000", typeof(NotSupportedException))]
+        [InlineData("1.0000000000 0.0000000000 0.0000000000 0.0000000000", "1.0000000000 0.0000000000 0.0000000000 5.0000000000", typeof(NotSupportedException))]
+        [InlineData("4921.46\r\n2\r\n0\r\n0\r\n0\r\n0", "4921.46\r\n2\r\n1\r\n0\r\n0\r\n0", typeof(NotSupportedException))]
+        [InlineData("4921.46\r\n2\r\n0\r\n0\r\n0\r\n0", "4921.46\r\n2\r\n0\r\n1\r\n0\r\n0", typeof(NotSupportedException))]
+        [InlineData("4921.46\r\n2\r\n0\r\n0\r\n0\r\n0", "4921.46\r\n2\r\n0\r\n0\r\n1\r\n0", typeof(NotSupportedException))]
+        [InlineData("4921.46\r\n2\r\n0\r\n0\r\n0\r\n0", "4921.46\r\n2\r\n0\r\n0\r\n0\r\n2", typeof(NotSupportedException))]
         public void CreateRejectsMalformedFiles(string find, string replacement, Type expected)
         {
             Assert.Throws(expected, () => GeoFile.Create(new StringReader(SampleWith(find, replacement))));
@@ -121,7 +150,6 @@ namespace Melradex.Tests
 
         [Theory]
         [InlineData("0\r\n0\r\n##~~\r\n#~30", "0", "0")]
-        [InlineData("1\r\n2\r\n##~~\r\n#~30", "1", "2")]
         [InlineData("##~~\r\n#~30", "0", "0")]
         public void HeaderReadsWithAndWithoutMirrorLines(string tail, string mirrored, string mirrorIndex)
         {

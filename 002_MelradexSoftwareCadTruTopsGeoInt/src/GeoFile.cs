@@ -76,7 +76,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface {
 		}
 
 		public static GeoFile Create(MemoryStream stream) {
-			using (var reader = new StreamReader(stream)) {
+			using (var reader = new StreamReader(stream, System.Text.Encoding.GetEncoding("Windows-1252"))) {
 				return Create(reader);
 			}
 		}
@@ -363,10 +363,10 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface {
 		public GeoToolAttribute AddNewToolAttribute(string toolId, string toolType,
 						double param1, double param2, double param3, double param4, double param5, double param6,
 						double x, double y, double z, double alignment, string unknown = null) {
-			// uniqe across all elements of a drawing
+			// uniqe across all elements of a drawing, so the ids of the other attributes count too
 			int newId = 1;
-			if(this.ToolAttributes.Count > 0) {
-				newId = this.ToolAttributes.Keys.Max() + 1;
+			if(this.ToolAttributes.Count > 0 || this.attributes.Count > 0) {
+				newId = this.ToolAttributes.Keys.Concat(this.attributes.Keys).Max() + 1;
 			}
 			var newElement = new GeoToolAttribute() {
 				Id = newId,

@@ -400,7 +400,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             // The version is compared as text, so only the exact spelling "1.03" matches.
             if (!geoHeader.Version.Equals(ConstVersion, StringComparison.InvariantCulture))
             {
-                new NotSupportedException(string.Format("File version is '{0}'. Only '{1}' is supported.", geoHeader.Version, ConstVersion));
+                throw new NotSupportedException(string.Format("File version is '{0}'. Only '{1}' is supported.", geoHeader.Version, ConstVersion));
             }
 
             geoHeader.Revision = reader.ReadLine();
@@ -419,7 +419,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             geoHeader.IsMM = isMM.Equals("1", StringComparison.InvariantCulture);
             if (!geoHeader.IsMM)
             {
-                new NotSupportedException("Only millimeter parts are supported.");
+                throw new NotSupportedException("Only millimeter parts are supported.");
             }
 
             var accuracy = reader.ReadLine();
@@ -431,14 +431,14 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             geoHeader.Is2D = is2D.Equals("0", StringComparison.InvariantCulture);
             if (!geoHeader.Is2D)
             {
-                new NotSupportedException("Only 2D parts are supported.");
+                throw new NotSupportedException("Only 2D parts are supported.");
             }
 
             // The part count is kept as text and compared as text with "1".
             geoHeader.NumberOfParts = reader.ReadLine();
             if (!geoHeader.NumberOfParts.Equals(ConstNunberOfParts, StringComparison.InvariantCulture))
             {
-                new NotSupportedException(string.Format("File number of parts is '{0}'. Only '{1}' is supported.", geoHeader.NumberOfParts, ConstNunberOfParts));
+                throw new NotSupportedException(string.Format("File number of parts is '{0}'. Only '{1}' is supported.", geoHeader.NumberOfParts, ConstNunberOfParts));
             }
 
             // Skip new format line.
@@ -491,7 +491,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
 
             var normalVectorLine = reader.ReadLine();
             CheckNormalVector(normalVectorLine);
-            // Whatever the file holds, NormalVector is reset to the constant (0, 0, 1).
+            // The check lets only (0, 0, 1) pass, so NormalVector takes the constant.
             geoHeader.NormalVector = ConstNormalVector.ToArray();
 
             var matrixLine1 = reader.ReadLine();
@@ -499,7 +499,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             var matrixLine3 = reader.ReadLine();
             var matrixLine4 = reader.ReadLine();
             CheckTransformationMatrix(matrixLine1, matrixLine2, matrixLine3, matrixLine4);
-            // Likewise, Matrix is reset to the constant identity rows, whatever the file holds.
+            // Likewise, the check lets only the identity pass, so Matrix takes the constant rows.
             geoHeader.Matrix = new[] 
             { 
                 ConstTransformationMatrix[0].ToArray(), 
@@ -525,13 +525,13 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             geoHeader.NumberOfPartCopies = reader.ReadLine();
             if (!geoHeader.NumberOfPartCopies.Equals(ConstNumberOfPartCopies, StringComparison.InvariantCulture))
             {
-                new NotSupportedException(string.Format("File number of part copies is '{0}'. Only '{1}' is supported.", geoHeader.NumberOfPartCopies, ConstNumberOfPartCopies));
+                throw new NotSupportedException(string.Format("File number of part copies is '{0}'. Only '{1}' is supported.", geoHeader.NumberOfPartCopies, ConstNumberOfPartCopies));
             }
 
             geoHeader.NumberOfSubParts = reader.ReadLine();
             if (!geoHeader.NumberOfSubParts.Equals(ConstNumberOfSubParts, StringComparison.InvariantCulture))
             {
-                new NotSupportedException(string.Format("File number of sub parts is '{0}'. Only '{1}' is supported.", geoHeader.NumberOfSubParts, ConstNumberOfSubParts));
+                throw new NotSupportedException(string.Format("File number of sub parts is '{0}'. Only '{1}' is supported.", geoHeader.NumberOfSubParts, ConstNumberOfSubParts));
             }
 
             // Optional:
@@ -550,14 +550,14 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
                 geoHeader.IsMirrored = tmp;
                 if (!geoHeader.IsMirrored.Equals(ConstIsMirrored, StringComparison.InvariantCulture))
                 {
-                    new NotSupportedException(string.Format("File mirror switch is '{0}'. Only '{1}' is supported.", geoHeader.IsMirrored, ConstIsMirrored));
+                    throw new NotSupportedException(string.Format("File mirror switch is '{0}'. Only '{1}' is supported.", geoHeader.IsMirrored, ConstIsMirrored));
                 }
 
                 // The mirror index is only present when a mirror switch line came first.
                 geoHeader.MirrorIndex = reader.ReadLine();
                 if (!geoHeader.MirrorIndex.Equals(ConstMirrorIndex, StringComparison.InvariantCulture))
                 {
-                    new NotSupportedException(string.Format("File mirror index is '{0}'. Only '{1}' is supported.", geoHeader.MirrorIndex, ConstMirrorIndex));
+                    throw new NotSupportedException(string.Format("File mirror index is '{0}'. Only '{1}' is supported.", geoHeader.MirrorIndex, ConstMirrorIndex));
                 }
 
                 // Skip new format line.
@@ -597,7 +597,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             // The bounding box is written through ToString and appears again in section #~3.
             writer.WriteLine(this.BoundingBox.Min);
             writer.WriteLine(this.BoundingBox.Max);
-            writer.WriteLine(this.Area);
+            writer.WriteLine(GeoFile.DoubleToString(this.Area));
 
             // Support millimeter parts.
             writer.WriteLine("1");
@@ -674,7 +674,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             writer.WriteLine(this.BoundingBox.Max);
             writer.WriteLine(this.Center);
 
-            writer.WriteLine(this.Area);
+            writer.WriteLine(GeoFile.DoubleToString(this.Area));
 
             // The contour count is the only value in this block that comes from a property the
             // library sets internally.
@@ -721,7 +721,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
                 // Compare as double since 0 != 0.0 in string comparison.
                 if (ConstNormalVector[i] != double.Parse(normalVector[i], CultureInfo.InvariantCulture))
                 {
-                    new NotSupportedException(string.Format("File normal vector is ({0}; {1}; {2}). Only ({3}; {4}; {5}) is supported.", normalVector[0], normalVector[1], normalVector[2], ConstNormalVector[0], ConstNormalVector[1], ConstNormalVector[2]));
+                    throw new NotSupportedException(string.Format("File normal vector is ({0}; {1}; {2}). Only ({3}; {4}; {5}) is supported.", normalVector[0], normalVector[1], normalVector[2], ConstNormalVector[0], ConstNormalVector[1], ConstNormalVector[2]));
                 }
             }
         }
@@ -741,17 +741,17 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             matrix[2] = matrixLine3.Split(' ');
             matrix[3] = matrixLine4.Split(' ');
 
-            // Only the first three values of each row are compared, and the fourth column is never
-            // parsed. Each row still needs at least three space-separated tokens.
+            // All four values of each row are compared, so each row needs four space-separated
+            // tokens.
             for (int matrixLineIndex = 0; matrixLineIndex < 4; matrixLineIndex++)
             {
                 var matrixLine = matrix[matrixLineIndex];
-                for (int valueIndex = 0; valueIndex < 3; valueIndex++)
+                for (int valueIndex = 0; valueIndex < 4; valueIndex++)
                 {
                     // Compare as double since 0 != 0.0 in string comparison.
                     if (ConstTransformationMatrix[matrixLineIndex][valueIndex] != double.Parse(matrixLine[valueIndex], CultureInfo.InvariantCulture))
                     {
-                        new NotSupportedException(string.Format(
+                        throw new NotSupportedException(string.Format(
                             "File matrix line is ({0}; {1}; {2}; {3}). Only ({4}; {5}; {6}; {7}) is supported.",
                             matrixLine[0],
                             matrixLine[1],

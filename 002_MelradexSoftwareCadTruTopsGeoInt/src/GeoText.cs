@@ -264,9 +264,9 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             writer.WriteLine(this.RefPointId);
             writer.WriteLine(string.Format("{0} {1} {2}", GeoFile.DoubleToString(this.CharacterHeight), GeoFile.DoubleToString(this.CharacterRatio), GeoFile.DoubleToString(this.CharacterAngle)));
             writer.WriteLine(string.Format("{0} {1}", GeoFile.DoubleToString(this.LineSpacing), GeoFile.DoubleToString(this.TextAngle)));
-            // NumberOfRows is written as read and not worked out from Text. A Text with embedded
-            // line breaks is therefore written over more lines, and on reading only as many as the
-            // stored count are taken.
+            // NumberOfRows is worked out from Text, so a Text with embedded line breaks, written
+            // over more lines, is read back whole.
+            this.NumberOfRows = (this.Text ?? string.Empty).Split(new[] { "\r\n", "\n", "\r" }, StringSplitOptions.None).Length;
             writer.WriteLine(string.Format("{0} {1} {2}", (int)this.Alignment, (int)this.FlowDirection, this.NumberOfRows));
             writer.WriteLine(this.Text);
 

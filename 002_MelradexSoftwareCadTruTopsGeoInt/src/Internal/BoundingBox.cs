@@ -73,12 +73,14 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface.Internal {
 			var startQuarter = (int) (Math.Floor(startAngle / 90) + 1);
 			if(startQuarter == 5) {
 				// 360° is handled like 0°
-				startQuarter = 0;
+				startQuarter = 1;
+				startAngle = 0;
 			}
 			var endQuarter = (int) (Math.Floor(endAngle / 90) + 1);
 			if (endQuarter == 5) {
 				// 360° is handled like 0°
-				endQuarter = 0;
+				endQuarter = 1;
+				endAngle = 0;
 			}
 			var crossedQuarters = new List<int>();
 			// Inside one quarter, an end angle below the start angle means the arc wraps almost

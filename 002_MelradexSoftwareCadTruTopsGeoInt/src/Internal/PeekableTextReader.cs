@@ -79,21 +79,21 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface.Internal {
 		}
 
 		public override String ReadLine() {
-			if (this.buffer.Length > this.bufferPosition) {
+			if (this.buffer.Length > this.bufferPosition || !this.bufferReader.EndOfStream) {
 				return ReadFromBuffer(reader => reader.ReadLine());
 			}
 			return this.underlying.ReadLine();
 		}
 
 		public override int Read() {
-			if (this.buffer.Length > this.bufferPosition) {
+			if (this.buffer.Length > this.bufferPosition || !this.bufferReader.EndOfStream) {
 				return ReadFromBuffer(reader => reader.Read());
 			}
 			return this.underlying.Read();
 		}
 
 		public override int Read([In, Out] char[] buffer, int index, int count) {
-			if (this.buffer.Length > this.bufferPosition) {
+			if (this.buffer.Length > this.bufferPosition || !this.bufferReader.EndOfStream) {
 				var read = ReadFromBuffer(reader => reader.Read(buffer, index, count));
 				// When the buffer is used up, the rest of the request is filled from the
 				// underlying reader.
@@ -106,7 +106,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface.Internal {
 		}
 
 		public override int ReadBlock([In, Out] char[] buffer, int index, int count) {
-			if (this.buffer.Length > this.bufferPosition) {
+			if (this.buffer.Length > this.bufferPosition || !this.bufferReader.EndOfStream) {
 				var read = ReadFromBuffer(reader => reader.ReadBlock(buffer, index, count));
 				if (count > read && this.buffer.Position == this.buffer.Length) {
 					read += this.underlying.ReadBlock(buffer, index + read, count - read);
@@ -117,7 +117,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface.Internal {
 		}
 
 		public override String ReadToEnd() {
-			if (this.buffer.Length > this.bufferPosition) {
+			if (this.buffer.Length > this.bufferPosition || !this.bufferReader.EndOfStream) {
 				// Reading all the characters from the underlying reader should be fine, the position is restored on subsequent calls
 				return ReadFromBuffer(reader => reader.ReadToEnd()) + this.underlying.ReadToEnd();
 			}
@@ -151,7 +151,9 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface.Internal {
 				this.buffer.Seek(this.bufferPosition, SeekOrigin.Begin);
 			}
 			var result = cmd(this.bufferReader);
-			// Records where buffered reading stopped, so later reads go on from there.
+			// Records where buffered reading stopped, so later reads go on from there. The
+			// StreamReader may have taken more than it returned, so the read methods also serve
+			// what it still holds.
 			this.bufferPosition = this.buffer.Position;
 			return result;
 		}
