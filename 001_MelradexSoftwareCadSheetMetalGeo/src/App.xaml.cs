@@ -82,14 +82,14 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer
                 ProductVersion.PasswordVersion,
                 ProductVersion.DisplayVersion);
 
-            View.GalmeTro geoViewWindow = new View.GalmeTro();
+            View.MainWindow geoViewWindow = new View.MainWindow();
             this.MainWindow = geoViewWindow;
             // Call a handler.
             this.MainWindow.Show();
             this.MainWindow.Activate();
             this.MainWindow.Focus();
             // Create the interprocess server thread.
-            ViewModel.GalmeTro geoViewer = (ViewModel.GalmeTro)geoViewWindow.DataContext;
+            ViewModel.MainWindow geoViewer = (ViewModel.MainWindow)geoViewWindow.DataContext;
             // Each pass makes a fresh pipe instance, serves one client and closes it; a background
             // thread is used so the UI thread is never blocked waiting.
             this.serverThread = new Thread(new ThreadStart(() =>
@@ -138,12 +138,12 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer
                                 // time below.
                                 foreach (var window in App.Current.Windows)
                                 {
-                                    if (window is View.GalmeTro)
+                                    if (window is View.MainWindow)
                                     {
-                                        View.GalmeTro viewerWindow = window as View.GalmeTro;
-                                        if (viewerWindow.DataContext is ViewModel.GalmeTro)
+                                        View.MainWindow viewerWindow = window as View.MainWindow;
+                                        if (viewerWindow.DataContext is ViewModel.MainWindow)
                                         {
-                                            ViewModel.GalmeTro viewModel = viewerWindow.DataContext as ViewModel.GalmeTro;
+                                            ViewModel.MainWindow viewModel = viewerWindow.DataContext as ViewModel.MainWindow;
                                             for (int n = 0; n < files.Length; n++)
                                             {
                                                 string filePath = files[n];
@@ -208,7 +208,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer
                 }
                 else
                 {
-                    ViewModel.GalmeTro.ShowError(
+                    ViewModel.MainWindow.ShowError(
                         new ApplicationException(string.Format(
                             "Message catalog '{0}' is not available. The application will be closed.", messageCatalog)));
                     this.Shutdown();
@@ -217,7 +217,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer
             }
             catch (Exception ex)
             {
-                ViewModel.GalmeTro.ShowError(ex);
+                ViewModel.MainWindow.ShowError(ex);
                 this.Shutdown();
             }
         }

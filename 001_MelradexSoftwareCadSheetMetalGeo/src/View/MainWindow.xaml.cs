@@ -14,7 +14,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.View
     /// <summary>
     /// Interaction logic for MainWindow.xaml
     /// </summary>
-    public partial class GalmeTro : RibbonWindow
+    public partial class MainWindow : RibbonWindow
     {
 
         #region Fields
@@ -32,12 +32,12 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.View
         /// Each window creates its own view model of the same name, and it becomes the binding
         /// source for the whole element tree.
         /// </summary>
-        public GalmeTro()
+        public MainWindow()
         {
             InitializeComponent();
-            this.DataContext = new Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel.GalmeTro();
-            this.Drop += ((ViewModel.GalmeTro)this.DataContext).DropEvent;
-            this.Closed += ((ViewModel.GalmeTro)this.DataContext).Close;
+            this.DataContext = new Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel.MainWindow();
+            this.Drop += ((ViewModel.MainWindow)this.DataContext).DropEvent;
+            this.Closed += ((ViewModel.MainWindow)this.DataContext).Close;
         }
         #endregion Constructors
 

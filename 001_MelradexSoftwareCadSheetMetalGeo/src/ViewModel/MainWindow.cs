@@ -14,9 +14,9 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
 
     /// <summary>
     /// View model for one viewer window. Files beyond the first one in a load open further
-    /// View.GalmeTro windows, and each of those has its own GalmeTro as DataContext.
+    /// View.MainWindow windows, and each of those has its own MainWindow as DataContext.
     /// </summary>
-    public class GalmeTro : ViewModelBase
+    public class MainWindow : ViewModelBase
     {
         /// <summary>
         /// Open settings dialog.
@@ -271,9 +271,9 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
         private string tempGeoFilePath = string.Empty;
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="GalmeTro"/> class.
+        /// Initializes a new instance of the <see cref="MainWindow"/> class.
         /// </summary>
-        public GalmeTro()
+        public MainWindow()
         {
             this.title = LocalizationProvider.Current.GetLocalizedMelradexMessage(38251, Resources.Title);
             SettingsDialogModel settingsModel = new SettingsDialogModel();
@@ -553,7 +553,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
                             throw new FileNotFoundException();
                         }
 
-                        GalmeTro viewModel = null;
+                        MainWindow viewModel = null;
                         // Only the first file may go into this window, and only if the window is
                         // empty or reuse was requested.
                         if (index == 0 && (this.GeoFile == null || reuseCurrentView))
@@ -563,13 +563,13 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
                         else
                         {
                             // Show new view model instance.
-                            View.GalmeTro dialog = new View.GalmeTro();
-                            dialog.Show();
-                            dialog.Activate();
-                            dialog.Focus();
+                            View.MainWindow window = new View.MainWindow();
+                            window.Show();
+                            window.Activate();
+                            window.Focus();
 
-                            // Relies on the new window creating its own GalmeTro as DataContext.
-                            viewModel = dialog.DataContext as GalmeTro;
+                            // Relies on the new window creating its own MainWindow as DataContext.
+                            viewModel = window.DataContext as MainWindow;
                         }
 
                         viewModel.tempGeoFilePath = file;
