@@ -258,7 +258,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer
                 var assemblyName = new AssemblyName(args.Name);
                 // Matching is by simple name only, so a loaded assembly of any version meets the
                 // request.
-                var assembly = assemblies.FirstOrDefault(assembly2 => string.Equals(assembly2.GetName().Name,
+                var assembly = assemblies.FirstOrDefault(loadedAssembly => string.Equals(loadedAssembly.GetName().Name,
                     assemblyName.Name, StringComparison.Ordinal));
                 if (assembly == null)
                 {

@@ -241,7 +241,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
 
             // A circle widens the box by its center plus and minus the radius, not by any stored
             // end points.
-            this.boundingBox.UpdateForCirlce(center, radius);
+            this.boundingBox.UpdateForCircle(center, radius);
         }
 
         /// <summary>

@@ -98,8 +98,8 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             // "|~". A null line at end of input makes this call throw.
             if (!line.Equals("|~", StringComparison.InvariantCulture))
             {
-                int numberAtts = int.Parse(line);
-                for (int i = 0; i < numberAtts; i++)
+                int numberOfAttributes = int.Parse(line);
+                for (int i = 0; i < numberOfAttributes; i++)
                 {
                     line = reader.ReadLine();
                     this.AttributeIds.Add(int.Parse(line));

@@ -25,7 +25,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface {
 		readonly List<GeoEntity> singleEntities = new List<GeoEntity>();
 		readonly List<GeoBend> bends = new List<GeoBend>();
 
-		readonly List<string> customSpecifiations = new List<string>();
+		readonly List<string> customSpecifications = new List<string>();
 
 		public IDictionary<int, GeoToolAttribute> ToolAttributes => this.toolAttributes;
 
@@ -443,7 +443,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface {
 				newElement.AttributeIds.Add(attr);
 			}
 			this.SingleEntities.Add(newElement);
-			this.Header.BoundingBox.UpdateForCirlce(centerPoint, radius);
+			this.Header.BoundingBox.UpdateForCircle(centerPoint, radius);
 		}
 
 		public GeoVertex GetVertex(int vertexId) {

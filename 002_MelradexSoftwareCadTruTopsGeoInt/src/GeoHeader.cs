@@ -36,7 +36,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
         /// <summary>
         /// The Geo file supports only number of parts equal one.
         /// </summary>
-        private const string ConstNunberOfParts = "1";
+        private const string ConstNumberOfParts = "1";
 
         /// <summary>
         /// The Geo file support only the value 1 for the switch BLOCK.
@@ -129,7 +129,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             this.IsMM = ConstIsMM;
             this.Accuracy = ConstAccuracy;
             this.Is2D = ConstIs2D;
-            this.NumberOfParts = ConstNunberOfParts;
+            this.NumberOfParts = ConstNumberOfParts;
             this.DrawingNumber = string.Empty;
             this.DrawingDescription = string.Empty;
             this.Customer = string.Empty;
@@ -436,9 +436,9 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
 
             // The part count is kept as text and compared as text with "1".
             geoHeader.NumberOfParts = reader.ReadLine();
-            if (!geoHeader.NumberOfParts.Equals(ConstNunberOfParts, StringComparison.InvariantCulture))
+            if (!geoHeader.NumberOfParts.Equals(ConstNumberOfParts, StringComparison.InvariantCulture))
             {
-                throw new NotSupportedException(string.Format("File number of parts is '{0}'. Only '{1}' is supported.", geoHeader.NumberOfParts, ConstNunberOfParts));
+                throw new NotSupportedException(string.Format("File number of parts is '{0}'. Only '{1}' is supported.", geoHeader.NumberOfParts, ConstNumberOfParts));
             }
 
             // Skip new format line.

@@ -57,12 +57,12 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
 
             // This line holds the color and the marker symbol, separated by a single space.
             var colorAndSymbolLine = reader.ReadLine();
-            var colorAndLineTypeData = colorAndSymbolLine.Split(' ');
+            var colorAndSymbol = colorAndSymbolLine.Split(' ');
 
             // Enum.Parse accepts numeric text, so "3" gives Circle. A number outside the enum is
             // accepted as an undefined value without error.
-            geoPoint.Color = (GeoColor)Enum.Parse(typeof(GeoColor), colorAndLineTypeData[0]);
-            geoPoint.MarkerSymbol = (GeoPoint.Symbol)Enum.Parse(typeof(GeoPoint.Symbol), colorAndLineTypeData[1]);
+            geoPoint.Color = (GeoColor)Enum.Parse(typeof(GeoColor), colorAndSymbol[0]);
+            geoPoint.MarkerSymbol = (GeoPoint.Symbol)Enum.Parse(typeof(GeoPoint.Symbol), colorAndSymbol[1]);
 
             var pointRefLine = reader.ReadLine();
             // The reference is a vertex id, parsed with the current culture.

@@ -14,7 +14,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
         {
             // Hitbox is a closed band along the arc, half the hitbox size on each side, built when
             // it is drawn.
-            Action startEndDotShowing = new Action(() =>
+            Action hitboxAction = new Action(() =>
             {
                 var startPoint = ConvertToVisual(StartPoint);
                 var endPoint = ConvertToVisual(EndPoint);
@@ -32,27 +32,27 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
                     ? SweepDirection.Counterclockwise
                     : SweepDirection.Clockwise;
 
-                var _angle = Vector.AngleBetween(r1, r2);
+                var angle = Vector.AngleBetween(r1, r2);
                 bool largeArc;
-                if ((_angle < 0 && SweepDir == SweepDirection.Clockwise) ||
-                    (_angle > 0 && SweepDir == 0) ||
+                if ((angle < 0 && SweepDir == SweepDirection.Clockwise) ||
+                    (angle > 0 && SweepDir == 0) ||
                     ForceLargeArc)
                     largeArc = true;
                 else
                     largeArc = false;
 
-                ArcSegment foo = new ArcSegment(endPoint + r2, new Size((endPoint + r2 - centerPoint).Length, (endPoint + r2 - centerPoint).Length), 0, largeArc, SweepDir, true);
+                ArcSegment outerArc = new ArcSegment(endPoint + r2, new Size((endPoint + r2 - centerPoint).Length, (endPoint + r2 - centerPoint).Length), 0, largeArc, SweepDir, true);
                 // Joins the outer arc end to the inner arc end; the closed figure returns along
                 // the inner arc the opposite way.
                 PathSegment startEndLine = new LineSegment(endPoint + -1 * r2, true);
-                ArcSegment bar = new ArcSegment(startPoint + -1 * r1,
+                ArcSegment innerArc = new ArcSegment(startPoint + -1 * r1,
                     new Size((startPoint + -1 * r1 - centerPoint).Length, (startPoint + -1 * r1 - centerPoint).Length), 0,
                     largeArc,
                     reverseSweepDir, true);
 
                 PathFigureCollection paths = new PathFigureCollection()
                 {
-                    new PathFigure(startPoint + r1, new PathSegmentCollection() {foo, startEndLine, bar}, true)
+                    new PathFigure(startPoint + r1, new PathSegmentCollection() {outerArc, startEndLine, innerArc}, true)
                 };
 
                 DrawingContext.DrawGeometry(
@@ -61,7 +61,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
                     new PathGeometry(paths, FillRule.EvenOdd, null));
             });
 
-            HitboxComponent = new SingleHitboxComponent(this, startEndDotShowing);
+            HitboxComponent = new SingleHitboxComponent(this, hitboxAction);
 
             base.InitializeToolFunctions();
         }

@@ -402,7 +402,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
             
             // Geometry is built around origin and shifted up by the vertical offset; RefPoint
             // places it afterwards.
-            melradexText.TextGeomentry = formattedText.BuildGeometry(new Point(0, -GetVerticalTextOffset(text, formattedText)));
+            melradexText.TextGeometry = formattedText.BuildGeometry(new Point(0, -GetVerticalTextOffset(text, formattedText)));
 
             return melradexText;
         }

@@ -53,7 +53,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
                                       PathSegment pathSegment1 = new LineSegment(endPoint + offset, true);
                                       PathSegment pathSegment2 = new LineSegment(endPoint - offset, true);
                                       PathSegment pathSegment3 = new LineSegment(startPoint - offset, true);
-                                      PathSegmentCollection pathSegmentCollecion =
+                                      PathSegmentCollection pathSegmentCollection =
                                           new PathSegmentCollection
                                               {
                                                   pathSegment1,
@@ -64,7 +64,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
                                       // The figure is closed, and the four corners run around the
                                       // rectangle in order so the outline does not cross itself.
                                       PathFigure pathFigure = new PathFigure(startPoint + offset,
-                                          pathSegmentCollecion, true);
+                                          pathSegmentCollection, true);
                                       PathFigureCollection figureCollection = new PathFigureCollection();
                                       figureCollection.Add(pathFigure);
                                       Geometry geometry = new PathGeometry(figureCollection, FillRule.EvenOdd, null);

@@ -26,12 +26,12 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
         {
             var startPoint = ConvertToVisual(StartPoint);
             var centerPoint = ConvertToVisual(CenterPoint);
-            var edgeLenght = Point.Subtract(startPoint, centerPoint).Length;
+            var edgeLength = Point.Subtract(startPoint, centerPoint).Length;
 
             // Tests a square of the radius around the centre, which contains the whole circle or
             // arc.
-            return IsInClipping(new Point(centerPoint.X + edgeLenght, centerPoint.Y + edgeLenght),
-                new Point(centerPoint.X - edgeLenght, centerPoint.Y - edgeLenght));
+            return IsInClipping(new Point(centerPoint.X + edgeLength, centerPoint.Y + edgeLength),
+                new Point(centerPoint.X - edgeLength, centerPoint.Y - edgeLength));
         }
 
         /// <summary>
@@ -51,29 +51,29 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
 
             // The sign of the angle between radii together with the sweep direction tells whether
             // the arc is over 180 degrees.
-            var _angle = Vector.AngleBetween(r1, r2);
+            var angle = Vector.AngleBetween(r1, r2);
             bool largeArc;
-            if ((_angle < 0 && SweepDir == SweepDirection.Clockwise) ||
-                (_angle > 0 && SweepDir == 0) ||
+            if ((angle < 0 && SweepDir == SweepDirection.Clockwise) ||
+                (angle > 0 && SweepDir == 0) ||
                 ForceLargeArc)
                 largeArc = true;
             else
                 largeArc = false;
             // Sweep angle comes from chord and radius; a zero chord gives 0, and full circles rely
             // on ForceLargeArc to become 360.
-            _angle = 2 * Math.Asin(Math.Round(u.Length / 2 / radius, Epsilon)) * 180 / Math.PI;
-            _angle = largeArc ? 360 - _angle : _angle;
+            angle = 2 * Math.Asin(Math.Round(u.Length / 2 / radius, Epsilon)) * 180 / Math.PI;
+            angle = largeArc ? 360 - angle : angle;
 
             // Arc length is pi times radius times angle over 180, e.g. radius 10 over 90 degrees
             // gives about 15.7.
-            var u2 = Math.PI * radius * (_angle / 180.0);
-            var numberOfDnDs = GetNumberOfDnDs(u2);
+            var arcLength = Math.PI * radius * (angle / 180.0);
+            var numberOfDnDs = GetNumberOfDnDs(arcLength);
             
-            var angleTemp = _angle / numberOfDnDs;
+            var angleTemp = angle / numberOfDnDs;
 
             // Segments under 180 degrees must not use the large arc flag, or WPF would draw the
             // long way round.
-            if (_angle / numberOfDnDs < 180)
+            if (angle / numberOfDnDs < 180)
                 largeArc = false;
 
             var currentStart = startPoint;

@@ -19,7 +19,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
         /// Representation as a geometry. Contains the string 
         /// to be displayed in the <see cref="MelradexGeoDocument"/>.
         /// </summary>
-        public Geometry TextGeomentry { get; set; }
+        public Geometry TextGeometry { get; set; }
         /// <summary>
         /// Textangle.
         /// </summary>
@@ -37,8 +37,8 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
         {
             // The transform is set on the shared geometry before reading Bounds, so Bounds give
             // the on-screen box that is clipped.
-            TextGeomentry.Transform = GetTransform();
-            Rect bounds = TextGeomentry.Bounds;
+            TextGeometry.Transform = GetTransform();
+            Rect bounds = TextGeometry.Bounds;
             return IsInClipping(bounds);
         }
 
@@ -52,11 +52,11 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
         {
             // Reapplied on every draw so zoom or pan changes since the last clipping check take
             // effect.
-            TextGeomentry.Transform = GetTransform();
+            TextGeometry.Transform = GetTransform();
 
             // Text is filled with the pen's brush and has no outline, so pen thickness has no
             // effect here.
-            DrawingContext.DrawGeometry(ActivePen.Brush, null, TextGeomentry);
+            DrawingContext.DrawGeometry(ActivePen.Brush, null, TextGeometry);
         }
 
         /// <summary>

@@ -61,12 +61,12 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
         /// <summary>
         /// True when the rectangle overlaps the clip bounds, with touching edges counted as inside.
         /// </summary>
-        protected virtual bool IsInClipping(Rect objToCLip)
+        protected virtual bool IsInClipping(Rect objToClip)
         {
-            if (objToCLip.Right >= Clip.Bounds.Left)
-                if (objToCLip.Left <= Clip.Bounds.Right)
-                    if (objToCLip.Bottom >= Clip.Bounds.Top)
-                        if (objToCLip.Top <= Clip.Bounds.Bottom)
+            if (objToClip.Right >= Clip.Bounds.Left)
+                if (objToClip.Left <= Clip.Bounds.Right)
+                    if (objToClip.Bottom >= Clip.Bounds.Top)
+                        if (objToClip.Top <= Clip.Bounds.Bottom)
                             return true;
             return false;
         }

@@ -11,10 +11,10 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
     /// <summary>
     /// Initializes a new instance of the <see cref="MultipleSelectBehavior"/> class.
     /// </summary>
-    /// <param name="melradexVisualElement">The melradex visual element.</param>
-    public MultipleSelectBehavior(MelradexVisualContainer melradexVisualElement)
+    /// <param name="melradexVisualContainer">The melradex visual container.</param>
+    public MultipleSelectBehavior(MelradexVisualContainer melradexVisualContainer)
     {
-      MelradexVisualContainer = melradexVisualElement;
+      MelradexVisualContainer = melradexVisualContainer;
     }
 
     /// <summary>

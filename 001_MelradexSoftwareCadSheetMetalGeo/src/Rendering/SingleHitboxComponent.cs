@@ -67,15 +67,15 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
       get
       {
         // The base size times the scaling factor, for example 20 * 1 = 20.
-        var scalingFactor = hitboxSize * HitboxScalingFactor;
+        var size = hitboxSize * HitboxScalingFactor;
         // When forced to scale, the size also follows the x scale (M11) of the owner transform, so
         // at M11 = 2 a size of 20 becomes 40.
         if (ForceHitboxToScale)
         {
-          scalingFactor = OwnerVisual.ConvertToVisual(scalingFactor);
+          size = OwnerVisual.ConvertToVisual(size);
         }
 
-        return scalingFactor;
+        return size;
       }
       // The setter stores the unscaled base, so reading right after writing can return a different
       // value.

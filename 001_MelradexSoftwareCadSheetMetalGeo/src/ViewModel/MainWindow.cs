@@ -667,22 +667,22 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
 
             PrintDialog printDlg = new PrintDialog();
             printDlg.CurrentPageEnabled = true;
-            var test = printDlg.ShowDialog();
+            var result = printDlg.ShowDialog();
 
             printDlg.CurrentPageEnabled = true;
 
-            if (test == true)
+            if (result == true)
             {
                 // Printable area is in WPF device-independent units (1/96 inch), so the canvas
                 // matches the page size chosen in the dialog.
-                double dd = printDlg.PrintableAreaWidth;
-                double cc = printDlg.PrintableAreaHeight;
+                double printableWidth = printDlg.PrintableAreaWidth;
+                double printableHeight = printDlg.PrintableAreaHeight;
 
                 GeoCanvas screen = new GeoCanvas
                 {
-                    Height = cc,
-                    Width = dd,
-                    RenderSize = new System.Windows.Size(dd, cc),
+                    Height = printableHeight,
+                    Width = printableWidth,
+                    RenderSize = new System.Windows.Size(printableWidth, printableHeight),
                 };
 
                 // A fresh canvas is built for printing, so the on-screen view keeps its size and

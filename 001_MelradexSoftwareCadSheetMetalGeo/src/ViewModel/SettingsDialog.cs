@@ -143,13 +143,13 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
 
                            if (!listView.Items.IsEmpty)
                            {
-                               Type T = listView.Items[0].GetType();
+                               Type itemType = listView.Items[0].GetType();
 
-                               if (T == typeof(HeaderSetting))
+                               if (itemType == typeof(HeaderSetting))
                                    InitDragDrop<HeaderSetting>(listView);
-                               else if (T == typeof(BendSetting))
+                               else if (itemType == typeof(BendSetting))
                                    InitDragDrop<BendSetting>(listView);
-                               else if (T == typeof(ToolSetting))
+                               else if (itemType == typeof(ToolSetting))
                                    InitDragDrop<ToolSetting>(listView);
                            }
                        }));
@@ -215,9 +215,9 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
 
         public void Load()
         {
-            DesiralizeAndAppend(HeaderSettings, Properties.Settings.Default.XmlHeaderSettings.OfType<SerializableSetting>());
-            DesiralizeAndAppend(BendSettings, Properties.Settings.Default.XmlBendSettings.OfType<SerializableSetting>());
-            DesiralizeAndAppend(ToolSettings, Properties.Settings.Default.XmlToolSettings.OfType<SerializableSetting>());
+            DeserializeAndAppend(HeaderSettings, Properties.Settings.Default.XmlHeaderSettings.OfType<SerializableSetting>());
+            DeserializeAndAppend(BendSettings, Properties.Settings.Default.XmlBendSettings.OfType<SerializableSetting>());
+            DeserializeAndAppend(ToolSettings, Properties.Settings.Default.XmlToolSettings.OfType<SerializableSetting>());
 
             OnPropertyChanged(nameof(HeaderSettings));
             OnPropertyChanged(nameof(BendSettings));
@@ -307,7 +307,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
             }
         }
 
-        private void DesiralizeAndAppend<TCollectionType>(ObservableCollection<TCollectionType> collectionToLoadTo, IEnumerable<SerializableSetting> settingsList) where TCollectionType : SerializableSetting
+        private void DeserializeAndAppend<TCollectionType>(ObservableCollection<TCollectionType> collectionToLoadTo, IEnumerable<SerializableSetting> settingsList) where TCollectionType : SerializableSetting
         {
             int settingPositionInProperList = 0;
 

@@ -61,12 +61,12 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
                     // The old values are read before the model is swapped below; with no model yet
                     // they count as null.
                     var oldPropertyValues = properties.Select(p => this.model == null ? null : p.GetValue(this, null)).ToList();
-                    var oldPropNewProp = oldPropertyValues.GetEnumerator();
+                    var oldValueEnumerator = oldPropertyValues.GetEnumerator();
                     this.model = value;
                     foreach (var item in properties)
                     {
-                        oldPropNewProp.MoveNext();
-                        var oldVal = oldPropNewProp.Current;
+                        oldValueEnumerator.MoveNext();
+                        var oldVal = oldValueEnumerator.Current;
                         var newVal = item.GetValue(this, null);
                         if ((oldVal == null && newVal != null) ||
                             (oldVal != null && newVal == null) ||

@@ -26,7 +26,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface.Internal {
 			this.Max.Z = new double[] { this.Max.Z, startPoint.Z, endPoint.Z }.Max();
 		}
 
-		internal void UpdateForCirlce(GeoVertex centerPoint, double radius) {
+		internal void UpdateForCircle(GeoVertex centerPoint, double radius) {
 			this.Min.X = Math.Min(this.Min.X, centerPoint.X - radius);
 			this.Min.Y = Math.Min(this.Min.Y, centerPoint.Y - radius);
 			this.Min.Z = Math.Min(this.Min.Z, centerPoint.Z);
@@ -43,15 +43,15 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface.Internal {
 		internal void UpdateForArc(GeoVertex startPoint, GeoVertex endPoint, GeoVertex centerPoint, bool isClockwise) {
 			var startArcVector = new Vector(startPoint.X - centerPoint.X, startPoint.Y - centerPoint.Y);
 			var endArcVector = new Vector(endPoint.X - centerPoint.X, endPoint.Y - centerPoint.Y);
-			var axisYVector = new Vector(1, 0);
+			var axisXVector = new Vector(1, 0);
 
 			// normalize all starting vectors to "in 0° - 360° direction".
 			// needed to allow simple crossing of 0°/360° point
-			var startAngle = Vector.AngleBetween(axisYVector, startArcVector);
+			var startAngle = Vector.AngleBetween(axisXVector, startArcVector);
 			if(startAngle < 0) {
 				startAngle += 360;
 			}
-			var endAngle = Vector.AngleBetween(axisYVector, endArcVector);
+			var endAngle = Vector.AngleBetween(axisXVector, endArcVector);
 			if(endAngle < 0) {
 				endAngle += 360;
 			}
