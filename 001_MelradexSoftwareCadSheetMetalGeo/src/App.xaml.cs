@@ -263,7 +263,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer
                 if (assembly == null)
                 {
                     // Embedded assemblies are looked up by simple name under the Externals prefix.
-                    var externalAssemblyResourceName = "Melradex.Software.Cad.SheetMetal.GeoViewer.Externals." + new AssemblyName(args.Name).Name + ".dll";
+                    var externalAssemblyResourceName = "Melradex.Software.Cad.SheetMetal.GeoViewer.Externals." + assemblyName.Name + ".dll";
                     using (Stream assemblyStream = Assembly.GetExecutingAssembly().
                            GetManifestResourceStream(externalAssemblyResourceName))
                     {

@@ -272,9 +272,8 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer
         {
             // The result follows the order of this.bends. Every bend setting needs a value for id,
             // otherwise GetInformationValue throws.
-            List<TupleConfigurableSettingValue> bend = this.bends.Select(p => new TupleConfigurableSettingValue((ConfigurableSetting)p, GetInformationValue(p, id))).ToList();
-            var observableBend = new ObservableCollection<TupleConfigurableSettingValue>(bend);
-            return observableBend;
+            List<TupleConfigurableSettingValue> bend = this.bends.Select(p => new TupleConfigurableSettingValue(p, GetInformationValue(p, id))).ToList();
+            return new ObservableCollection<TupleConfigurableSettingValue>(bend);
         }
 
         /// <summary>
@@ -285,9 +284,8 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer
         /// <returns>Observable Collection with Tuples of ToolSetting and corresponding Value for the selected Tools</returns>
         public ObservableCollection<TupleConfigurableSettingValue> GenerateObservableToolCollection(int id)
         {
-            List<TupleConfigurableSettingValue> tool = this.tools.Select(p => new TupleConfigurableSettingValue((ConfigurableSetting)p, GetInformationValue(p, id))).ToList();
-            var observableTool = new ObservableCollection<TupleConfigurableSettingValue>(tool);
-            return observableTool;
+            List<TupleConfigurableSettingValue> tool = this.tools.Select(p => new TupleConfigurableSettingValue(p, GetInformationValue(p, id))).ToList();
+            return new ObservableCollection<TupleConfigurableSettingValue>(tool);
         }
 
         /// <summary>

@@ -56,8 +56,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             GeoFile.CheckLine(reader, "PKT");
 
             // This line holds the color and the marker symbol, separated by a single space.
-            var colorAndSymbolLine = reader.ReadLine();
-            var colorAndSymbol = colorAndSymbolLine.Split(' ');
+            var colorAndSymbol = reader.ReadLine().Split(' ');
 
             // Enum.Parse accepts numeric text, so "3" gives Circle. A number outside the enum is
             // accepted as an undefined value without error.

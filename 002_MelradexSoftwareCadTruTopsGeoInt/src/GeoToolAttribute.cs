@@ -261,37 +261,28 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             // The tool id and tool type are kept as text and never parsed.
             geoAttr.ToolId = reader.ReadLine();
 
-            var toolType = reader.ReadLine();
-            geoAttr.ToolType = toolType;
+            geoAttr.ToolType = reader.ReadLine();
 
-            var param1Line = reader.ReadLine();
-            geoAttr.Param1 = double.Parse(param1Line, CultureInfo.InvariantCulture);
+            geoAttr.Param1 = double.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
 
-            var param2Line = reader.ReadLine();
-            geoAttr.Param2 = double.Parse(param2Line, CultureInfo.InvariantCulture);
+            geoAttr.Param2 = double.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
 
-            var param3Line = reader.ReadLine();
-            geoAttr.Param3 = double.Parse(param3Line, CultureInfo.InvariantCulture);
+            geoAttr.Param3 = double.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
 
-            var param4Line = reader.ReadLine();
-            geoAttr.Param4 = double.Parse(param4Line, CultureInfo.InvariantCulture);
+            geoAttr.Param4 = double.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
 
-            var param5Line = reader.ReadLine();
-            geoAttr.Param5 = double.Parse(param5Line, CultureInfo.InvariantCulture);
+            geoAttr.Param5 = double.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
 
-            var param6Line = reader.ReadLine();
-            geoAttr.Param6 = double.Parse(param6Line, CultureInfo.InvariantCulture);
+            geoAttr.Param6 = double.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
 
-            var coordsLine = reader.ReadLine();
-            var coords = coordsLine.Split(' ');
+            var coords = reader.ReadLine().Split(' ');
             // Each setter rewrites the coordinate string, so X, Y and Z are set one after another
             // on the default "0.0 0.0 0.0".
             geoAttr.X = double.Parse(coords[0], CultureInfo.InvariantCulture);
             geoAttr.Y = double.Parse(coords[1], CultureInfo.InvariantCulture);
             geoAttr.Z = double.Parse(coords[2], CultureInfo.InvariantCulture);
 
-            var alignmentLine = reader.ReadLine();
-            geoAttr.Alignment = double.Parse(alignmentLine, CultureInfo.InvariantCulture);
+            geoAttr.Alignment = double.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
 
             // The last line is stored verbatim, so it round-trips without being parsed.
             geoAttr.Unknown = reader.ReadLine();

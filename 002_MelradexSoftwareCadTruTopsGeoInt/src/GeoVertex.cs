@@ -85,8 +85,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
 
             GeoFile.CheckLine(reader, "P");
 
-            var idLine = reader.ReadLine();
-            geoVertex.Id = int.Parse(idLine);
+            geoVertex.Id = int.Parse(reader.ReadLine());
 
             // This replaces the whole coordinates object, and X, Y and Z read from it afterwards.
             geoVertex.coordinates = GeoVector.Create(reader.ReadLine());

@@ -48,8 +48,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
                 return;
             }
 
-            bool clockWise = true;
-            SweepDir = clockWise ? SweepDirection.Clockwise : SweepDirection.Counterclockwise;
+            SweepDir = SweepDirection.Clockwise;
             // Closed gives an even dash count, and ForceLargeArc makes start equal to end sweep
             // the full 360 degrees.
             IsClosed = true;

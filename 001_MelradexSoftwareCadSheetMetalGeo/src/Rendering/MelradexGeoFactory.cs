@@ -43,12 +43,10 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
             switch (entity.GetType().Name)
             {
                 case "GeoPoint":
-                    var tempPoint = (GeoPoint)entity;
-                    melradexDrawingVisual = CreateMelradexPoint(tempPoint);
+                    melradexDrawingVisual = CreateMelradexPoint((GeoPoint)entity);
                     break;
                 case "GeoText":
-                    var tempText = (GeoText)entity;
-                    melradexDrawingVisual = CreateMelradexText(tempText);
+                    melradexDrawingVisual = CreateMelradexText((GeoText)entity);
                     break;
                 case "GeoArc":
                     var tempArc = (GeoArc)entity;
@@ -225,9 +223,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
         private static double GetDifferenceBetweenLowerAndUpper(GeoText geoText)
         {
             var lines = GetNumberOfLines(geoText.Text);
-            var rule1 = (lines - 1) * GetLineHeight(geoText);
-            var rule2 = GetGeoBaseline(geoText);
-            return rule1 + rule2;
+            return (lines - 1) * GetLineHeight(geoText) + GetGeoBaseline(geoText);
         }
         
         /// <summary>
@@ -259,13 +255,10 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
             
             // Example: angle 120, radius 2, thickness 1 gives 2 * 3 * tan(30 deg) + shortening,
             // about 3.46 + shortening.
-            var temp1 = Math.Abs(bend.BendAngle);
-            var temp2 = 180 - temp1;
-            var temp3 = temp2 * Math.PI / 180;
-            var temp4 = temp3 / 2;
+            var halfAngle = (180 - Math.Abs(bend.BendAngle)) * Math.PI / 180 / 2;
 
             if (Math.Abs(bend.BendAngle) > 90)
-                bendZoneWidth = (2 * (bend.BendRadius + thickness) * Math.Tan(temp4) + bend.Shortening);
+                bendZoneWidth = (2 * (bend.BendRadius + thickness) * Math.Tan(halfAngle) + bend.Shortening);
 
             // At 90 degrees or less, the width is twice radius plus thickness, plus shortening.
             if (Math.Abs(bend.BendAngle) <= 90)
@@ -489,22 +482,22 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
                 v.Normalize();
                 v = v * hitBoxSize/2;
 
-                MelradexVisualElement melradexLine1 = new MelradexLine
+                var melradexLine1 = new MelradexLine
                 {
                     StartPoint = point1 + v,
                     EndPoint = point2 + v,
                     ActivePen = MelradexGeoFactoryPens.PenBendZoneLines
                 };
 
-                MelradexVisualElement melradexLine2 = new MelradexLine
+                var melradexLine2 = new MelradexLine
                 {
                     StartPoint = point1 - v,
                     EndPoint = point2 - v,
                     ActivePen = MelradexGeoFactoryPens.PenBendZoneLines
                 };
 
-                bendZone.BendZoneLines.Add((MelradexLine)melradexLine1);
-                bendZone.BendZoneLines.Add((MelradexLine)melradexLine2);
+                bendZone.BendZoneLines.Add(melradexLine1);
+                bendZone.BendZoneLines.Add(melradexLine2);
                 bendZone.Add(melradexLine1);
                 bendZone.Add(melradexLine2);
             }

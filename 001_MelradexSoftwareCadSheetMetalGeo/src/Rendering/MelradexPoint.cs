@@ -113,82 +113,75 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
                     break;
                 case MelradexPointSymbol.Circle:
                     // Circle: outline only, no fill, so geometry under the symbol stays visible.
-                    double r = Radius;
-                    drawingContext.DrawEllipse(null, ActivePen, pnt, r, r);
+                    drawingContext.DrawEllipse(null, ActivePen, pnt, Radius, Radius);
                     break;
                 case MelradexPointSymbol.Cross:
                     // Cross: two diagonals through the centre; with Radius 5 each spans a 10 by 10
                     // pixel box.
-                    double r_2 = Radius;
                     drawingContext.DrawLine(ActivePen,
-                        new Point(pnt.X + r_2, pnt.Y + r_2),  // 1. von links oben nach rechts unten
-                        new Point(pnt.X - r_2, pnt.Y - r_2));
+                        new Point(pnt.X + Radius, pnt.Y + Radius),  // 1. von links oben nach rechts unten
+                        new Point(pnt.X - Radius, pnt.Y - Radius));
 
                     drawingContext.DrawLine(ActivePen,
-                        new Point((pnt.X - r_2), pnt.Y + r_2),
-                        new Point((pnt.X + r_2), pnt.Y - r_2)); // von rechts unten nach links oben
+                        new Point((pnt.X - Radius), pnt.Y + Radius),
+                        new Point((pnt.X + Radius), pnt.Y - Radius)); // von rechts unten nach links oben
                     break;
                 case MelradexPointSymbol.Diamond:
                         // Diamond: four edges joining the points one radius above, right, below
                         // and left of the centre.
-                        double r_3 = Radius;
                         drawingContext.DrawLine(ActivePen,
-                            new Point(pnt.X, pnt.Y - r_3),  // 1. von unten nach rechts
-                            new Point(pnt.X + r_3, pnt.Y));
+                            new Point(pnt.X, pnt.Y - Radius),  // 1. von unten nach rechts
+                            new Point(pnt.X + Radius, pnt.Y));
                         drawingContext.DrawLine(ActivePen,
-                            new Point(pnt.X + r_3, pnt.Y),
-                            new Point(pnt.X, pnt.Y + r_3)); // 2. von rechts nach oben
+                            new Point(pnt.X + Radius, pnt.Y),
+                            new Point(pnt.X, pnt.Y + Radius)); // 2. von rechts nach oben
                         drawingContext.DrawLine(ActivePen,
-                            new Point(pnt.X, pnt.Y + r_3),
-                            new Point((pnt.X - r_3), pnt.Y)); // 3. von oben nach links
+                            new Point(pnt.X, pnt.Y + Radius),
+                            new Point((pnt.X - Radius), pnt.Y)); // 3. von oben nach links
                         drawingContext.DrawLine(ActivePen,
-                            new Point((pnt.X - r_3), pnt.Y),
-                            new Point(pnt.X, pnt.Y - r_3)); // 4. von links nach unten
+                            new Point((pnt.X - Radius), pnt.Y),
+                            new Point(pnt.X, pnt.Y - Radius)); // 4. von links nach unten
                     break;
                 case MelradexPointSymbol.PlusSign:
                         // PlusSign: one horizontal and one vertical stroke, each 2 * Radius long.
-                        double r_5 = Radius;
                         drawingContext.DrawLine(ActivePen,
-                            new Point(pnt.X + r_5, pnt.Y), // 1. von links nach rechts
-                            new Point(pnt.X - r_5, pnt.Y));
+                            new Point(pnt.X + Radius, pnt.Y), // 1. von links nach rechts
+                            new Point(pnt.X - Radius, pnt.Y));
                         drawingContext.DrawLine(ActivePen,
-                            new Point(pnt.X, pnt.Y + r_5),
-                            new Point(pnt.X, pnt.Y - r_5)); // 2. von oben nach unten
+                            new Point(pnt.X, pnt.Y + Radius),
+                            new Point(pnt.X, pnt.Y - Radius)); // 2. von oben nach unten
                     break;
                 case MelradexPointSymbol.Point:
                     // Point: a small circle one fifth of Radius; the default Radius 5 gives a
                     // circle of radius 1.
-                    double r_6 = Radius / 5;
-                    drawingContext.DrawEllipse(null, ActivePen, pnt, r_6, r_6); // radius / 5 sieht besser aus
+                    double pointRadius = Radius / 5;
+                    drawingContext.DrawEllipse(null, ActivePen, pnt, pointRadius, pointRadius); // radius / 5 sieht besser aus
                     break;
                 case MelradexPointSymbol.Square:
                     // Square: four edges of a 2 * Radius square centred on the point.
-                    double r_8 = Radius;
-                    drawingContext.DrawLine(ActivePen, new Point(pnt.X + r_8, pnt.Y - r_8),
-                        new Point(pnt.X + r_8, pnt.Y + r_8)); // 1. von rechts oben nach rechts unten
-                    drawingContext.DrawLine(ActivePen, new Point(pnt.X + r_8, pnt.Y + r_8),
-                        new Point(pnt.X - r_8, pnt.Y + r_8)); // 2. von rechts unten nach links unten
-                    drawingContext.DrawLine(ActivePen, new Point(pnt.X - r_8, pnt.Y + r_8),
-                        new Point(pnt.X - r_8, pnt.Y - r_8)); // 3. von links nach links oben
-                    drawingContext.DrawLine(ActivePen, new Point(pnt.X - r_8, pnt.Y - r_8),
-                        new Point(pnt.X + r_8, pnt.Y - r_8)); // 4. von links oben nach rechts oben
+                    drawingContext.DrawLine(ActivePen, new Point(pnt.X + Radius, pnt.Y - Radius),
+                        new Point(pnt.X + Radius, pnt.Y + Radius)); // 1. von rechts oben nach rechts unten
+                    drawingContext.DrawLine(ActivePen, new Point(pnt.X + Radius, pnt.Y + Radius),
+                        new Point(pnt.X - Radius, pnt.Y + Radius)); // 2. von rechts unten nach links unten
+                    drawingContext.DrawLine(ActivePen, new Point(pnt.X - Radius, pnt.Y + Radius),
+                        new Point(pnt.X - Radius, pnt.Y - Radius)); // 3. von links nach links oben
+                    drawingContext.DrawLine(ActivePen, new Point(pnt.X - Radius, pnt.Y - Radius),
+                        new Point(pnt.X + Radius, pnt.Y - Radius)); // 4. von links oben nach rechts oben
                     break;
                 case MelradexPointSymbol.Star:
                     // Star: the plus sign and the cross drawn together, eight spokes in all.
-                    double r_9 = Radius;
-                    drawingContext.DrawLine(ActivePen, new Point(pnt.X + r_9, pnt.Y), // 1. von links nach rechts
-                        new Point(pnt.X - r_9, pnt.Y));
-                    drawingContext.DrawLine(ActivePen, new Point(pnt.X, pnt.Y + r_9),
-                        new Point(pnt.X, pnt.Y - r_9)); // 2. von oben nach unten
-                    drawingContext.DrawLine(ActivePen, new Point(pnt.X + r_9, pnt.Y + r_9),
-                        new Point(pnt.X - r_9, pnt.Y - r_9)); // 3. von rechts oben nach links unten
-                    drawingContext.DrawLine(ActivePen, new Point(pnt.X - r_9, pnt.Y + r_9),
-                        new Point(pnt.X + r_9, pnt.Y - r_9)); // 4. von links unten nach rechts oben
+                    drawingContext.DrawLine(ActivePen, new Point(pnt.X + Radius, pnt.Y), // 1. von links nach rechts
+                        new Point(pnt.X - Radius, pnt.Y));
+                    drawingContext.DrawLine(ActivePen, new Point(pnt.X, pnt.Y + Radius),
+                        new Point(pnt.X, pnt.Y - Radius)); // 2. von oben nach unten
+                    drawingContext.DrawLine(ActivePen, new Point(pnt.X + Radius, pnt.Y + Radius),
+                        new Point(pnt.X - Radius, pnt.Y - Radius)); // 3. von rechts oben nach links unten
+                    drawingContext.DrawLine(ActivePen, new Point(pnt.X - Radius, pnt.Y + Radius),
+                        new Point(pnt.X + Radius, pnt.Y - Radius)); // 4. von links unten nach rechts oben
                     break;
                 case MelradexPointSymbol.Triangle:
                     // Triangle: all three corners lie on a circle of radius Radius around the
                     // centre.
-                    double r_10 = Radius;
                         Point perpendicular; // vom Mittelpunkt senkrecht nach oben
                         Point leftBottom; // vom Mittelpunkt links unten
                         Point rightBottom; // vom Mittelpunkt rechts unten
@@ -196,19 +189,19 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
                         // Points along +Y; since visual Y usually grows downwards this corner may
                         // appear below the centre on screen.
                         Vector v_1 = new Vector(0, 1);
-                        v_1 = v_1 * r_10;
+                        v_1 = v_1 * Radius;
                         perpendicular = pnt + v_1; // in der Formel 1 statt 0 damit der Radius nicht verschwindet
 
                         // Normalised so this corner is also exactly Radius from the centre; (-1,
                         // -0.5) has length about 1.118.
                         Vector v_2 = new Vector(-1, -0.5);
                         v_2 = v_2 / v_2.Length; // Einheitsvektor 
-                        v_2 = v_2 * r_10;
+                        v_2 = v_2 * Radius;
                         leftBottom = pnt + v_2;
 
                         Vector v_3 = new Vector(1, -0.5);
                         v_3 = v_3 / v_3.Length; // Einheitsvektor 
-                        v_3 = v_3 * r_10;
+                        v_3 = v_3 * Radius;
                         rightBottom = pnt + v_3;
                         
                         drawingContext.DrawLine(ActivePen, perpendicular, leftBottom); // Links

@@ -56,8 +56,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.View
         {
             // Int32Rect.Empty takes the whole icon, and the empty size options keep its own size,
             // so the image matches the system icon size.
-            ImageSource imageSource = Imaging.CreateBitmapSourceFromHIcon(icon.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-            return imageSource;
+            return Imaging.CreateBitmapSourceFromHIcon(icon.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
         }
         #endregion Methods
         #region Properties

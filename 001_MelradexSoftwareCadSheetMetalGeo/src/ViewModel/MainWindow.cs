@@ -64,9 +64,9 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
                         // Search active window for owner parameter.
                         foreach (Window window in Application.Current.Windows)
                         {
-                            if (window is Window && (window as Window).IsActive)
+                            if (window.IsActive)
                             {
-                                dia.Owner = (Window)window;
+                                dia.Owner = window;
                                 // While the dialog is open it is MainWindow, so ShowError boxes
                                 // raised from settings code use it as owner.
                                 Application.Current.MainWindow = dia;
@@ -168,9 +168,9 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
                         // Search active window for owner parameter.
                         foreach (Window window in Application.Current.Windows)
                         {
-                            if (window is Window && (window as Window).IsActive)
+                            if (window.IsActive)
                             {
-                                info.Owner = (Window)window;
+                                info.Owner = window;
                                 break;
                             }
                         }
@@ -402,8 +402,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
         /// <param name="error">The error.</param>
         public static void ShowError(Exception error)
         {
-            string errorMsg = error.Message;
-            ShowError(errorMsg);
+            ShowError(error.Message);
         }
 
         /// <summary>
@@ -617,7 +616,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
         /// Handles the recent files logic.
         /// </summary>
         /// <param name="maxStoredFiles">Max elements to store.</param>
-        private void HandleRecentFiles(double maxStoredFiles = 5)
+        private void HandleRecentFiles(int maxStoredFiles = 5)
         {
             // Temporary fix to an unstable recent-file-settings-loading.
             if (Properties.Settings.Default.LastFiles == null)
@@ -650,7 +649,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.ViewModel
 
             if (Properties.Settings.Default.LastFiles.Count() > maxStoredFiles)
             {
-                Properties.Settings.Default.LastFiles.RemoveAt((int)maxStoredFiles);
+                Properties.Settings.Default.LastFiles.RemoveAt(maxStoredFiles);
             }
         }
 

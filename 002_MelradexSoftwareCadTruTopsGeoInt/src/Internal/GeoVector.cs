@@ -11,7 +11,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface.Internal {
 
 		public static GeoVector Create(string coordinatesAsLine) {
 			// X.0000 Y.0000 Z.0000
-			var coordinates = coordinatesAsLine.Split(new char[] { (char)0x20 });
+			var coordinates = coordinatesAsLine.Split(new char[] { ' ' });
 			return new GeoVector() {
 				X = Double.Parse(coordinates[0], System.Globalization.CultureInfo.InvariantCulture),
 				Y = Double.Parse(coordinates[1], System.Globalization.CultureInfo.InvariantCulture),
