@@ -167,10 +167,10 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             this.BoundingBox = new BoundingBox();
             this.Center = new GeoVector();
             this.NumberOfContours = 0;
-            this.NumberOfPartCopies = "0";
-            this.NumberOfSubParts = "0";
-            this.IsMirrored = "0";
-            this.MirrorIndex = "0";
+            this.NumberOfPartCopies = ConstNumberOfPartCopies;
+            this.NumberOfSubParts = ConstNumberOfSubParts;
+            this.IsMirrored = ConstIsMirrored;
+            this.MirrorIndex = ConstMirrorIndex;
         }
 
         /// <summary>
@@ -542,8 +542,8 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             // unmirrored with index "0" and no further line is consumed.
             if (string.Equals(tmp, "##~~", StringComparison.Ordinal))
             {
-                geoHeader.IsMirrored = "0";
-                geoHeader.MirrorIndex = "0";
+                geoHeader.IsMirrored = ConstIsMirrored;
+                geoHeader.MirrorIndex = ConstMirrorIndex;
             }
             else
             {
@@ -609,7 +609,7 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             writer.WriteLine("0");
 
             // One part.
-            writer.WriteLine("1");
+            writer.WriteLine(ConstNumberOfParts);
 
             // Skip new format line.
             writer.WriteLine("##~~");

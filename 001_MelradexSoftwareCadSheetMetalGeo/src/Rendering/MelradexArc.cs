@@ -35,7 +35,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
                 var angle = Vector.AngleBetween(r1, r2);
                 bool largeArc;
                 if ((angle < 0 && SweepDir == SweepDirection.Clockwise) ||
-                    (angle > 0 && SweepDir == 0) ||
+                    (angle > 0 && SweepDir == SweepDirection.Counterclockwise) ||
                     ForceLargeArc)
                     largeArc = true;
                 else

@@ -54,7 +54,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
             var angle = Vector.AngleBetween(r1, r2);
             bool largeArc;
             if ((angle < 0 && SweepDir == SweepDirection.Clockwise) ||
-                (angle > 0 && SweepDir == 0) ||
+                (angle > 0 && SweepDir == SweepDirection.Counterclockwise) ||
                 ForceLargeArc)
                 largeArc = true;
             else
@@ -83,7 +83,7 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
                 // radiant temp2 -> growing by angleTemp
                 var temp2 = angleTemp * i * Math.PI / 180;
                 // Counterclockwise sweep rotates the other way, so the angle is negated.
-                temp2 *= SweepDir == 0 ? -1 : 1;
+                temp2 *= SweepDir == SweepDirection.Counterclockwise ? -1 : 1;
 
                 Point currentEnd  = centerPoint + new Vector(
                     r1.X * Math.Cos(temp2) - r1.Y * Math.Sin(temp2),
@@ -102,11 +102,11 @@ namespace Melradex.Software.Cad.SheetMetal.GeoViewer.Rendering
                 {
                     // using angleTemp to calculate the lines in between
                     double temp2Start = (angleTemp / 2 - angleTemp * PercentDotSize / 2) + angleTemp * (i - 1);
-                    temp2Start *=  SweepDir == 0 ? -1 * Math.PI / 180 : 1 * Math.PI / 180;
+                    temp2Start *=  SweepDir == SweepDirection.Counterclockwise ? -1 * Math.PI / 180 : 1 * Math.PI / 180;
                     
                     double temp2End   = 
                         (angleTemp / 2 + angleTemp * PercentDotSize / 2) + angleTemp * (i - 1);
-                     temp2End *=  SweepDir == 0 ? -1 * Math.PI / 180 : 1 * Math.PI / 180; 
+                     temp2End *=  SweepDir == SweepDirection.Counterclockwise ? -1 * Math.PI / 180 : 1 * Math.PI / 180; 
                      
                     var currentStartTemp = centerPoint  + new Vector(
                         r1.X * Math.Cos(temp2Start) - r1.Y * Math.Sin(temp2Start),
