@@ -656,12 +656,10 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
             // value.
             writer.WriteLine(this.NcName);
 
-            string.Format("File normal vector is ({0}; {1}; {2}). Only ({3}; {4}; {5}) is supported.", this.NormalVector[0], this.NormalVector[1], this.NormalVector[2], ConstNormalVector[0], ConstNormalVector[1], ConstNormalVector[2]);
             // The constant normal vector is always written, never the NormalVector property, as
             // three values separated by spaces.
             writer.WriteLine(string.Format("{0} {1} {2}", GeoFile.DoubleToString(ConstNormalVector[0]), GeoFile.DoubleToString(ConstNormalVector[1]), GeoFile.DoubleToString(ConstNormalVector[2])));
 
-            this.CheckTransformationMatrix();
             // The constant identity rows are always written, four values per line.
             for (int i = 0; i < 4; i++)
             {
@@ -763,26 +761,6 @@ namespace Melradex.Software.Cad.TruTopsGeoInterface
                             ConstTransformationMatrix[matrixLineIndex][3]));
                     }
                 }
-            }
-        }
-
-        /// <summary>
-        /// Makes sure the transformation matrix is according to specification.
-        /// </summary>
-        private void CheckTransformationMatrix()
-        {
-            for (int matrixLineIndex = 0; matrixLineIndex < 4; matrixLineIndex++)
-            {
-                string.Format(
-                    "File matrix line is ({0}; {1}; {2}; {3}). Only ({4}; {5}; {6}; {7}) is supported.",
-                    this.Matrix[matrixLineIndex][0],
-                    this.Matrix[matrixLineIndex][1],
-                    this.Matrix[matrixLineIndex][2],
-                    this.Matrix[matrixLineIndex][3],
-                    ConstTransformationMatrix[matrixLineIndex][0],
-                    ConstTransformationMatrix[matrixLineIndex][1],
-                    ConstTransformationMatrix[matrixLineIndex][2],
-                    ConstTransformationMatrix[matrixLineIndex][3]);
             }
         }
     }
